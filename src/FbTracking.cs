@@ -3,7 +3,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Facebook.Unity;
-using Common.For.IAP.Purchase;
 
 /// <summary>
 /// Single instance that reports gameplay events to Facebook App Events and pauses the game while

@@ -212,7 +212,7 @@ public class MapConfirmController : MonoBehaviour
         transitBorder.TriggerGroupFadeOut();
         
 	   
-	    GameObject.FindObjectOfType<TowerScrollController>().Show();
+	    GameObject.FindObjectOfType<MapConfirmControllerNew>().Show();
     }
 
     #endregion
@@ -550,6 +550,7 @@ public class MapConfirmController : MonoBehaviour
 
 		#region Private Method
 		private void LoadNewScene() {
+			newLoading.instance.LoadNewScene(thisdata.NameScene);
 		}
 
 		#endregion

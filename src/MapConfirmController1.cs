@@ -184,7 +184,7 @@ public class MapConfirmController1 : MonoBehaviour {
     public void ClickShopTowerUpgrade()
     {
         transitMapConfirm.TriggerFadeOut();
-        FindObjectOfType<TowerScrollController>().Show();
+        FindObjectOfType<MapConfirmControllerNew>().Show();
     }
 
     public void ClickShowMonsterInfo(CreepMapDataBlock data)
@@ -492,6 +492,6 @@ public class MapConfirmController1 : MonoBehaviour {
 
     public void ClickPlay()
     {
-
+        newLoading.instance.LoadNewScene(thisdata.NameScene);
     }
 }

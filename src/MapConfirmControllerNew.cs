@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EVROVIA.TD;
-using DarkTonic.MasterAudio;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using LaireonGames;
-using Mopsicus.InfiniteScroll;
 using TDTK;
 using UnityEngine;
 using UnityEngine.UI;
@@ -856,7 +854,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     }
     void setColorRank(Text text, CreepMapDataBlock.RankType type)
     {
-        if (type == CreepMapDataBlock.RankType.Normal)
+        if (type == CreepMapDataBlock.RankType.Common)
         {
             text.text = "<color=#c0c0c0ff>"+type.ToString()+"</color>";
         }
@@ -1084,6 +1082,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
 
     void LoadNewScene()
     {
+        newLoading.instance.LoadNewScene(thisdata.NameScene);
     }
 
     public void ButtonHomeClick()

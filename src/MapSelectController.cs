@@ -37,6 +37,14 @@ public class MapSelectController : MonoBehaviour
     private List<GameObject> LineList = new List<GameObject>();
     private int currentIndex = -1;
 
+    /// <summary>
+    /// Stars all main and bonus maps offer, 4 per map as in the planet summary.
+    /// </summary>
+    public static int TotalStars
+    {
+        get { return 4 * (DataController.Instance().MapsFixedDataBlock.MapsData.Count + DataController.Instance().MapsFixedDataBlock.MapsBonusData.Count); }
+    }
+
     protected void Awake()
     {
         instance = this;

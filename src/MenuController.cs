@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Facebook.Unity;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using EVROVIA.TD;

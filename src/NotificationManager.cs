@@ -1,7 +1,4 @@
 using UnityEngine;
-using SA;
-using SA.Common;
-using SA.Common.Pattern;
 
 /// <summary>
 /// Single instance kept across scenes that schedules and shows local notifications.

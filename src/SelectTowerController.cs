@@ -2,7 +2,6 @@ using UnityEngine;
 using AlienDemons.Data;
 using System.Collections.Generic;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 public class SelectTowerController : MonoBehaviour
 {
@@ -58,13 +57,11 @@ public class SelectTowerController : MonoBehaviour
 	
 	public void ClickOK() {
 		Hide();
-		// The value is a button index, yet ChooseTowerInThisTile takes it as a prefab ID, so the
-		// two must agree.
 		if (_curSelectIndex == -1)
 			return;
 		
 
-		GameObject.FindObjectOfType<MapConfirmController>().ChooseTowerInThisTile(_curSelectIndex);
+		GameObject.FindObjectOfType<MapConfirmController>().ChooseTowerInThisTile(towers[_curSelectIndex].towerData._UnitTower.prefabID);
 
 
     }

@@ -124,7 +124,7 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
     void ShowTutHintBuild2()
     {
         HideLastTut();
-        tips.Window.SetType((int)TutorialIngameWindow.Tooltip);
+        tips.Window.SetType((int)TutorialIngameWindow.Build2);
         tips.Window.SetText(tooltipImage.text);
         tips.Window.SetImage(tooltipImage.image);
         tips.Window.Show(true);
@@ -298,8 +298,8 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
 
     void IGameViewNew.NewGold(int gold)
     {
-        // Enum order matters: coins are only summed for steps before Skill.
-        if (_curStep < TutorialIngameStepNew.Skill)
+        // Enum order matters: coins are only summed for steps before Map2.
+        if (_curStep < TutorialIngameStepNew.Map2)
             goldMap1 += gold;
         if (_curStep == TutorialIngameStepNew.WaitGold && goldMap1 >= 10)
         {
@@ -312,8 +312,8 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
 
     void IGameViewNew.GameOver(bool isWin)
     {
-        // Any step up to Skill saves DoneMap1, on a win or a loss.
-        if (_curStep <= TutorialIngameStepNew.Skill)
+        // Any step up to Map2 saves DoneMap1, on a win or a loss.
+        if (_curStep <= TutorialIngameStepNew.Map2)
         {
             SaveData(TutorialMenuStep.DoneMap1);
         }

@@ -66,8 +66,8 @@ public class TutorialMap1 : TutorialMapBase, IGameView
 
     void ResumeTutorial(int intCurTutStep)
     {
-        // Only ToBattle starts this flow. Any other saved value leaves it idle.
-        if ((TutorialMenuStep) (intCurTutStep) == TutorialMenuStep.ToBattle)
+        // Only PlayMap1 starts this flow. Any other saved value leaves it idle.
+        if ((TutorialMenuStep) (intCurTutStep) == TutorialMenuStep.PlayMap1)
         {
             isRunTutorial = true;
             StartCoroutine(IEShowTutTapGround1());

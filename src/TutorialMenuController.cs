@@ -69,9 +69,9 @@ public class TutorialMenuController : MonoBehaviour, IView {
 		// _lastStep is set but not read anywhere in this class.
 		_lastStep = TutorialMenuStep.UnlockTower1;
 
-		// Steps ordered before WaitingInMapOne keep the tutorial running; any later saved step
+		// Steps ordered before NoTut keep the tutorial running; a saved NoTut
 		// turns it off and closes all canvases.
-		if ((int)_curStep < (int)TutorialMenuStep.WaitingInMapOne)
+		if ((int)_curStep < (int)TutorialMenuStep.NoTut)
 			isRunTutorial = true;
 		else{
 			isRunTutorial = false;
@@ -152,8 +152,8 @@ public class TutorialMenuController : MonoBehaviour, IView {
 		if (_curStep == TutorialMenuStep.PlayMap2)
 			_curStep = TutorialMenuStep.DoneMap1; // in case go back -> click map 2 again
 
-		// Uses the enum order: every step up to InProgressMap counts as not yet played map 1.
-		if ((int) _curStep <= (int)TutorialMenuStep.InProgressMap && map == 1) {
+		// Uses the enum order: every step up to PlayMap1 counts as not yet played map 1.
+		if ((int) _curStep <= (int)TutorialMenuStep.PlayMap1 && map == 1) {
 			hands.ChooseMap.SetActive (true);
 			currentWaitingMessageType = 500;
 			_hideLastTut = () => { hands.ChooseMap.SetActive (false); };
@@ -251,8 +251,8 @@ public class TutorialMenuController : MonoBehaviour, IView {
 		// select tower 2 -> rest
 		else if (_curStep == TutorialMenuStep.SelectTowerToSlot2 && tower == 2) {
 			HideLastTut ();
-			// Finishing tower 2 saves NoTut and stops all waits; LoadData then turns the tutorial
-			// off only if NoTut is ordered at or after WaitingInMapOne.
+			// Finishing tower 2 saves NoTut and stops all waits; LoadData then keeps the tutorial
+			// off.
 			_curStep = TutorialMenuStep.NoTut;
 			SaveData ();
 			isRunTutorial = false;

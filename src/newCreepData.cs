@@ -18,7 +18,7 @@ public class newCreepData : MonoBehaviour {
 
         image.texture = data.Icon;
         image.SetNativeSize();
-        if (data.Rank == CreepMapDataBlock.CreepRank.Minion)
+        if (data.Rank == CreepMapDataBlock.RankType.Common)
         {
             // Minions are drawn at 80% of native size; other ranks keep the existing scale.
             image.transform.localScale = 0.8f * Vector3.one;

@@ -153,7 +153,7 @@ public class newMapInfo : MonoBehaviour
     }
     void setColorRank(TextMeshProUGUI text, CreepMapDataBlock.RankType type)
     {
-        if (type == CreepMapDataBlock.RankType.None)
+        if (type == CreepMapDataBlock.RankType.Common)
         {
             text.text = "<color=#c0c0c0ff>" + type.ToString() + "</color>";
         }

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using TMPro;
 using EVROVIA.TD;
 using DG.Tweening;
-using Vectrosity;
 using Random = UnityEngine.Random;
 
 public class newShop : MonoBehaviour

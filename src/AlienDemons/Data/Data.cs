@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -43,5 +44,77 @@ namespace AlienDemons.Data
         public int TimeSelected;
         public bool isBoughtFullLevel = false;
 
+    }
+    /// <summary>
+    /// Everything kept between runs. Field initializers give a brand-new player: map 1 unlocked
+    /// and not yet passed.
+    /// </summary>
+    [System.Serializable]
+    public class Data
+    {
+        public List<MapData> ListMapDataUnlocked = new List<MapData> { new MapData() };
+        public List<MapData> ListMapBonusUnlocked = new List<MapData>();
+        public UserData ThisUserData = new UserData();
+    }
+    [System.Serializable]
+    public class MapData
+    {
+        public int StarPass;
+        /// <summary>
+        /// -1 means the map has not been passed yet.
+        /// </summary>
+        public float TimePass = -1;
+        public int TimePlayed;
+    }
+    /// <summary>
+    /// Keeps Data in one binary file under Application.persistentDataPath.
+    /// </summary>
+    public class DataManager
+    {
+        private const string FileName = "data.dat";
+        private static DataManager _instance;
+
+        public static DataManager Instance()
+        {
+            if (_instance == null)
+            {
+                _instance = new DataManager();
+            }
+            return _instance;
+        }
+
+        /// <summary>
+        /// Read on each call, so the path follows persistentDataPath if it changes.
+        /// </summary>
+        private string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, FileName); }
+        }
+
+        /// <summary>
+        /// With no saved file yet (first start) a new player's Data is returned.
+        /// </summary>
+        public Data LoadData()
+        {
+            if (!File.Exists(FilePath))
+            {
+                return new Data();
+            }
+            using (FileStream file = File.OpenRead(FilePath))
+            {
+                return (Data)new BinaryFormatter().Deserialize(file);
+            }
+        }
+
+        /// <summary>
+        /// Overwrites the saved file with this Data.
+        /// </summary>
+        public void SaveData(Data data)
+        {
+            using (FileStream file = File.Create(FilePath))
+            {
+                new BinaryFormatter().Serialize(file, data);
+            }
+        }
     }
 }

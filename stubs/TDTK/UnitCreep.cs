@@ -1,0 +1,14 @@
+// Stands in for the TDTK toolkit's UnitCreep: a creep with its death sound and timeline icon.
+using UnityEngine;
+
+namespace TDTK
+{
+    public class UnitCreep : Unit
+    {
+        public AudioClip deadSfx;
+        public float bonusVolumn;
+        public Sprite iconSprite;
+
+        public override bool IsCreep() { return true; }
+    }
+}
