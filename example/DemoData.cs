@@ -47,10 +47,13 @@ public static class DemoData
 		var creep = ScriptableObject.CreateInstance<CreepMapDataBlock>();
 		creep.name = creep.NameInGame = name;
 		creep.PrefabID = id;
+		creep._CreepType = (CreepMapDataBlock.CreepType)(2 * id);
 		creep.Rank = rank;
 		creep.TextInfo = name + " walks the path.";
 		creep.Icon = new Texture2D(1, 1);
 		creep.CreepMapPrefab = Prefab(name);
+		// The unit a wave spawns; the wave timeline shows its icon.
+		creep.CreepMapPrefab.AddComponent<UnitCreep>().iconSprite = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero);
 		creep.CreepMapRendererPrefab = Prefab(name + "Renderer");
 		return creep;
 	}
@@ -62,13 +65,18 @@ public static class DemoData
 		tower.TextInfo = name + " tower.";
 		tower.IconShop = new Texture2D(1, 1);
 		tower.PrefabShop = Prefab(name + "Shop");
+		// The 3D confirm screen builds the shop model on a tile and plays its build animation.
+		tower.PrefabShop.AddComponent<Animator>();
+		tower.PrefabShop.AddComponent<TowerUIClick>();
 		tower.PrefabHologram = Prefab(name + "Hologram");
+		tower.PrefabHologram.AddComponent<HoloController>().Material = new Material((Shader)null);
 		var unit = Prefab(name).AddComponent<UnitTower>();
 		unit.prefabID = id;
 		for (int level = 0; level < 3; level++)
 			unit.stats.Add(new UnitStat { damageMax = 10 * (id + 1) * (level + 1), range = 3 + level, aoeRadius = 1, costShop = 100 * (level + 1) });
 		tower._UnitTower = unit;
-		tower.PriceList = new List<int> { 100, 200, 300 };
+		// Per level: the first tower is free (the tutorial buys it with no gold); negative is in diamonds.
+		tower.PriceList = new List<int> { 100 * id, 250, -30 };
 		return tower;
 	}
 

@@ -19,9 +19,39 @@ public static class Program
 			taps.RemoveAt(0);
 		}
 		Scenes.Start(scene);
-		foreach (var tap in taps) Scenes.Tap(tap);
+		Heard(); Sent();
+		foreach (var tap in taps) { Scenes.Tap(tap); Heard(); Sent(); }
 		EngineHost.ApplicationQuit();
 		Console.WriteLine("--- screen (" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ") ---");
 		foreach (var line in Scenes.Screen()) Console.WriteLine(line);
+	}
+
+	static int heard;
+
+	/// <summary>Prints the sounds started since the last call: source, clip and volume.</summary>
+	static void Heard()
+	{
+		foreach (var (source, clip, volume) in AudioSource.Played.Skip(heard))
+			Console.WriteLine("  heard " + source.name + ": " + clip.name + " @" + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+		heard = AudioSource.Played.Count;
+	}
+
+	static int fbSent, analyticsSent;
+	static string pending = "";
+
+	/// <summary>Prints the app and analytics events sent since the last call, and the pending notifications when they change.</summary>
+	static void Sent()
+	{
+		foreach (var e in Facebook.Unity.FB.LoggedEvents.Skip(fbSent)) Console.WriteLine("  fb " + e.name + " " + e.valueToSum + Params(e.parameters));
+		foreach (var e in UnityEngine.Analytics.Analytics.SentEvents.Skip(analyticsSent)) Console.WriteLine("  analytics " + e.Key + Params(e.Value));
+		fbSent = Facebook.Unity.FB.LoggedEvents.Count;
+		analyticsSent = UnityEngine.Analytics.Analytics.SentEvents.Count;
+		var now = string.Join(", ", UM_NotificationController.Instance.Scheduled.Select(n => "#" + n.id + " in " + n.seconds + "s: " + n.title));
+		if (now != pending) Console.WriteLine("  notifications pending: " + (pending = now));
+	}
+
+	static string Params(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, object>> p)
+	{
+		return p == null ? "" : " {" + string.Join(", ", p.Select(x => x.Key + "=" + x.Value)) + "}";
 	}
 }

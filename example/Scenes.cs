@@ -14,9 +14,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	public const string Menu = "Menu", OldMenu = "OldMenu";
+	public const string Menu = "Menu", OldMenu = "OldMenu", OldMap1 = "OldMap1";
 	static readonly Assembly game = typeof(DataController).Assembly;
 	static readonly List<GameObject> building = new List<GameObject>();
+	static MapsDataBlock content;
 
 	/// <summary>Starts on an empty engine with the named scene, then runs its first second.</summary>
 	public static void Start(string scene = Menu)
@@ -32,6 +33,7 @@ public static class Scenes
 		if (scene == Menu) BuildMenu();
 		else if (scene == OldMenu) BuildOldMenu();
 		else BuildMap();
+		Tutorials(scene);
 		Activate();
 	}
 
@@ -39,8 +41,11 @@ public static class Scenes
 	{
 		if (DataController.Instance() != null) return;
 		var data = Add<DataController>();
-		data.MapsFixedDataBlock = DemoData.Maps();
-		Add<EVROVIA.TD.SoundManager>();
+		data.MapsFixedDataBlock = content = DemoData.Maps();
+		// Inspector values: the music's fade-in time, and 3 s voice lines ranked base attack > new wave > gold, each waiting up to 5 s.
+		var sound = Add<EVROVIA.TD.SoundManager>();
+		sound.timeDelayMusicToMaxVolumn = 2f;
+		sound.dialogs = new EVROVIA.TD.DialogConfig { insufficientResources = Line("gold", 0), newWave = Line("wave", 1), theBaseIsUnderAttack = Line("attack", 2) };
 		Add<FbTracking>();
 		Add<NotificationManager>();
 	}
@@ -48,23 +53,318 @@ public static class Scenes
 	static void BuildMenu()
 	{
 		BuildPersistent();
-		Add<newFirstLoading>(); Add<newLoading>(); Add<MapSelectController>(); Add<GoldTabController>();
-		Add<newConfirm>(); Add<newMapInfo>(); Add<newShop>(); Add<newUpgrade>(); Add<newSetting>();
-		Add<dailyGiftController>(); Add<WarningController>(); Add<newFontManager>(); Add<TutorialManager>();
+		Add<newFirstLoading>(); Add<newLoading>(); MapSelect(Add<MapSelectController>()); Add<GoldTabController>();
+		Confirm(Add<newConfirm>()); MapInfo(Add<newMapInfo>()); Shop(Add<newShop>()); Upgrade(Add<newUpgrade>()); Add<newSetting>();
+		Gift(Add<dailyGiftController>()); Add<WarningController>(); Fonts(Add<newFontManager>());
 	}
 
+	// Per tower a home slot holding its drag card (a prefab), and six numbered turret slots; the
+	// cards are dragged on the screen's canvas.
+	static void Confirm(newConfirm confirm)
+	{
+		confirm.gameObject.AddComponent<Canvas>();
+		confirm.ImageIcon = ((Image)Make(typeof(Image), "ImageIcon", confirm, 0)).gameObject;
+		confirm.ListTowerDrops = content.TowersData.Select(t =>
+		{
+			var home = (NewDropMeBase)Make(typeof(NewDropMeBase), "Home" + t.name, confirm, 0);
+			home.towerData = t;
+			home.PrefabDrag = Prefab(typeof(NewDragMe), t.name, home);
+			home.PrefabDrag.AddComponent<CanvasGroup>();
+			return home;
+		}).ToList();
+		confirm.ListTowerSlotPicked = Enumerable.Range(0, 6).Select(i => (NewDropMeUser)Make(typeof(NewDropMeUser), "TurretSlot" + i, confirm, 0)).ToList();
+		for (int i = 0; i < 6; i++) confirm.ListTowerSlotPicked[i].slotNumber = i;
+	}
+
+	// An icon per main map and a "coming soon" icon after them, an icon per bonus map joined to the
+	// second main icon, and the hard-mode button, which carries a raw image.
+	static void MapSelect(MapSelectController map)
+	{
+		map.levelIcons = Enumerable.Range(0, content.MapsData.Count + 1).Select(i => (NewLevelData)Make(typeof(NewLevelData), "Level" + (i + 1), map, 0)).ToArray();
+		map.levelIcons[content.MapsData.Count].isComingSoon = true;
+		map.levelBonusIcons = Enumerable.Range(0, content.MapsBonusData.Count).Select(i => (NewLevelData)Make(typeof(NewLevelData), "Bonus" + (i + 1), map, 0)).ToArray();
+		map.levelIconUnlockBonus = map.levelBonusIcons.Select(b => map.levelIcons[1]).ToArray();
+		var hard = Child("HardButton", map);
+		hard.AddComponent<RawImage>();
+		map.HardButton = hard.AddComponent<Button>();
+	}
+
+	// Font materials: Radiant, Magnetic, Photon, then the plain ones the screens use (up to index 4).
+	static void Fonts(newFontManager fonts)
+	{
+		fonts.MediumFonts = Enumerable.Range(0, 5).Select(i => (Material)Make(typeof(Material), "Medium" + i, fonts, 0)).ToArray();
+		fonts.LightsFonts = Enumerable.Range(0, 5).Select(i => (Material)Make(typeof(Material), "Light" + i, fonts, 0)).ToArray();
+	}
+
+	// The creep row prefab and the six lines of the creep panel.
+	static void MapInfo(newMapInfo info)
+	{
+		info.CreepDataPrefab = Prefab(typeof(newCreepData), "CreepData", info);
+		info.MonsteInfoText = Enumerable.Range(0, 6).Select(i => (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "MonsteInfoText" + i, info, 0)).ToArray();
+	}
+
+	/// <summary>A prefab holding a wired part of that type: kept under an inactive object, out of the scene.</summary>
+	static GameObject Prefab(Type type, string name, Component owner)
+	{
+		var prefabs = Child("Prefabs", owner);
+		prefabs.SetActive(false);
+		return ((Component)Make(type, name, prefabs.transform, 0)).gameObject;
+	}
+
+	// The chest (shaken by its tween), the reward text and the buttons (watch an ad to double, OK)
+	// sit in the gift panel; the countdown and the "gift ready" sign are on the map's gift button.
+	static void Gift(dailyGiftController gift)
+	{
+		// The panel sits at the path the game hides its X2 button by (PrintHelper).
+		var panel = (gift.GiftPanel = Child("Panel Gift", Child("Canvas W", Add<Canvas>("New UI")).transform)).transform;
+		gift.CloseChest = Child("CloseChest", panel);
+		gift.CloseChest.AddComponent<DG.Tweening.DOTweenAnimation>();
+		gift.OpenChest = Child("OpenChest", panel);
+		gift.LightEffects = Child("LightEffects", panel);
+		gift.GoldText = (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "GoldText", panel, 0);
+		gift.Buttons = new[] { "Button X2", "Button OK" }.Select(n => ((Button)Make(typeof(Button), n, panel, 0)).gameObject).ToArray();
+	}
+
+	// The cards sit in the cards panel; the chosen tower's name and level rows (whose status image is
+	// their buy button) in the detail panel.
+	static void Upgrade(newUpgrade upgrade)
+	{
+		upgrade.CardsPanel = Child("CardsPanel", upgrade);
+		upgrade.DetailPanel = Child("DetailPanel", upgrade);
+		upgrade.ParentCards = Child("ParentCards", upgrade.CardsPanel.transform).transform;
+		upgrade.ParentLevelButtons = Child("ParentLevelButtons", upgrade.DetailPanel.transform).transform;
+		upgrade.DetailNameText = (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "DetailNameText", upgrade.DetailPanel.transform, 0);
+		upgrade.CardPrefab = Prefab(typeof(NewUpgradeData), "Card", upgrade).GetComponent<NewUpgradeData>();
+		upgrade.LevelButtonPrefab = Prefab(typeof(newLevelButtonDetail), "LevelButton", upgrade).GetComponent<newLevelButtonDetail>();
+		upgrade.LevelButtonPrefab.ImageButtonStatus.gameObject.AddComponent<Button>();
+	}
+
+	// The shop's five tabs, its scroll view holding the tabs' 19 items (4, 2, 4, 4, 5) in a row, and
+	// the legendary tower's card (the RailGun).
+	static void Shop(newShop shop)
+	{
+		shop.Tabs = Enumerable.Range(0, 5).Select(i => (Image)Make(typeof(Image), "Tab" + i, shop, 0)).ToArray();
+		shop.SnapController = (HorizontalScrollSnap)Make(typeof(HorizontalScrollSnap), "Scroll View", shop, 0);
+		var items = Child("Content", shop.SnapController);
+		for (int i = 0; i < 19; i++) Child("Item" + i, items.transform).transform.localPosition = new Vector3(400 * i, 0, 0);
+		shop.RailGunButton = (NewUpgradeData)Make(typeof(NewUpgradeData), "RailGunButton", shop, 0);
+		shop.RailGunButton.TowerData = content.TowersData[2];
+	}
+
+	// The old menu, with the second menu's panels, the info dialog and the loading screen its confirm
+	// screens play through. Inspector values: the loading fade's end calls HideLoadingScreen; each
+	// screen's parts sit in its panel, hidden until shown; the map carousel is three cells wide and
+	// the tower carousel one; the cell prefabs; six tower slots and five creep info rows. The 3D
+	// confirm screen (set to the first map): a model per creep, six tiles (shown per open slot) and
+	// the tower picker, with a button per tower, in its popup.
 	static void BuildOldMenu()
 	{
 		BuildPersistent();
-		Add<MenuController>(); Add<MapScrollController>(); Add<MapConfirmControllerNew>();
-		Add<MapConfirmController>(); Add<UpdatedDialogController>(); Add<OptionScript>();
+		var maps = Add<MapScrollController>(); var menu = Add<MenuController>(); var confirm = Add<MapConfirmControllerNew>();
+		var confirm3D = Add<MapConfirmController>(); var dialog = Add<UpdatedDialogController>(); var options = Add<OptionScript>(); Add<newLoading>();
+		var menu2 = Add<Menu2Controller>();
+		menu2.PanelMenu1 = Child("PanelMenu1", menu2).AddComponent<CanvasGroup>().gameObject;
+		var info = Add<DialogInformation>();
+		Panel(info, info.thisDialogTransit = NewPanel(info));
+		menu.transitLoading = (TransitionalObject)Make(typeof(TransitionalObject), "LoadingFade", menu, 0);
+		menu.transitLoading.gameObject.AddComponent<WhenHidden>().then = menu.HideLoadingScreen;
+		Panel(dialog, dialog.mainTransition = NewPanel(dialog));
+		dialog.UpdatedText.text = "What's new: four Sirius maps and a bonus map.";
+		options.mainTransition = options.gameObject.AddComponent<TransitionalObject>();
+		maps.mapScroller = Sized(maps, 3 * maps.sizeCellView);
+		maps.mapCellViewPrefab = Prefab(typeof(MapCellView), "MapCell", maps).GetComponent<MapCellView>();
+		Panel(maps, maps.transitMapsList = NewPanel(maps), "darkBG", "transitPopupMapLock", "UnlockItemController", "Prefabs");
+		Child("Text", maps.transitPopupMapLock).AddComponent<Text>().text = "Locked: win the previous map first.";
+		maps.darkBG.gameObject.SetActive(false); maps.transitPopupMapLock.gameObject.SetActive(false);
+		Panel(maps.UnlockItemController, maps.UnlockItemController.transitUnlockNewItemDialog = NewPanel(maps.UnlockItemController));
+		confirm.towerScroller = Sized(confirm, confirm.sizeCellView);
+		confirm.towerCellViewPrefab = Prefab(typeof(TowerCellView), "TowerCell", confirm).GetComponent<TowerCellView>();
+		confirm.creepSlotViewPrefab = Prefab(typeof(CreepSlotCellView), "CreepSlot", confirm).GetComponent<CreepSlotCellView>();
+		confirm.ListSlotCell = Enumerable.Range(0, 6).Select(i => (TowerSlotCellView)Make(typeof(TowerSlotCellView), "TowerSlot" + i, confirm, 0)).ToList();
+		confirm.MonsteInfoText = Enumerable.Range(0, 5).Select(i => (Text)Make(typeof(Text), "MonsterInfo" + i, confirm, 0)).ToArray();
+		Panel(confirm, confirm.transitConfirm = NewPanel(confirm), "LoadingCine", "Textloading", "transitPopupDiamondBoxes", "Prefabs");
+		confirm.GoldCountText.gameObject.AddComponent<Text>(); confirm.DiamondCountText.gameObject.AddComponent<Text>();
+		confirm3D.thisdata = content.MapsData[0];
+		confirm3D.ListPrefab = content.MapsBonusData[0].CreepsPrefabTypes.Select(c =>
+		{
+			var model = (CreepUIClick)Make(typeof(CreepUIClick), c.name, confirm3D, 0);
+			model.creepdata = c;
+			model.gameObject.AddComponent<Collider>();
+			return model;
+		}).ToList();
+		confirm3D.ListPointTower = Enumerable.Range(0, 6).Select(i => Child("Point" + i, confirm3D).transform).ToList();
+		confirm3D.ListIndicatorTower = Enumerable.Range(0, 6).Select(i =>
+		{
+			var tile = (IndicatorUIClick)Make(typeof(IndicatorUIClick), "Tile" + i, confirm3D, 0);
+			tile.CurrentSlotIndex = i;
+			tile.gameObject.AddComponent<Collider2D>();
+			tile.gameObject.SetActive(false);
+			return tile;
+		}).ToList();
+		Wire(confirm3D, confirm3D, 0);
+		foreach (var part in new Component[] { confirm3D.MonsteInfoNameText, confirm3D.MonsteInfoText, confirm3D.MonsterPrefabInfoPos })
+			part.transform.SetParent(confirm3D.transitMonsterChoose.transform, false);
+		confirm3D.transitMonsterChoose.gameObject.SetActive(false);
+		confirm3D.transitTowerChoose.gameObject.SetActive(false);
+		var picker = (SelectTowerController)Make(typeof(SelectTowerController), "TowerPicker", confirm3D.transitTowerChoose, 0);
+		picker.towers = content.TowersData.Select(t =>
+		{
+			var button = (SelectTowerButton)Make(typeof(SelectTowerButton), t.name, picker, 0);
+			button.towerData = t;
+			return button;
+		}).ToArray();
+	}
+
+	static TransitionalObject NewPanel(Component screen) { return (TransitionalObject)Make(typeof(TransitionalObject), "Panel", screen, 0); }
+
+	// Wires the screen, then moves its parts (all but the named ones) into its panel and hides it.
+	static void Panel(Component screen, TransitionalObject panel, params string[] outside)
+	{
+		Wire(screen, screen, 0);
+		foreach (Transform child in screen.transform)
+			if (child != panel.transform && !outside.Contains(child.name)) child.SetParent(panel.transform, false);
+		panel.gameObject.SetActive(false);
+	}
+
+	static EnhancedUI.EnhancedScroller.EnhancedScroller Sized(Component owner, float width)
+	{
+		var scroller = (EnhancedUI.EnhancedScroller.EnhancedScroller)Make(typeof(EnhancedUI.EnhancedScroller.EnhancedScroller), "Scroller", owner, 0);
+		((RectTransform)scroller.transform).sizeDelta = new Vector2(width, 100);
+		return scroller;
 	}
 
 	static void BuildMap()
 	{
 		BuildPersistent();
 		Add<TDTK.GameControl>(); Add<TDTK.BuildManager>(); Add<TDTK.SpawnManager>();
-		Add<TutorialInGame>(); Add<TimeLineManager>(); Add<PuzzleGameManager>(); Add<BettingGameManager>();
+		Add<TimeLineManager>(); Add<PuzzleGameManager>(); Add<BettingGameManager>();
+		// The map's top-down camera, 20 m above the board.
+		var cam = Add<Camera>("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0, 20, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		BuildLevel(cam);
+	}
+
+	// The level's in-game parts: three waves of the demo creeps, two creep paths with their markers,
+	// preset puzzle towers per wave (PuzzleGameManager's lists; PuzzleGameManager2's wave children,
+	// a fence in its second), prefabs for the timeline and the bets, the camera's parts, a planet
+	// behind, the menu trail and the star line.
+	static void BuildLevel(Camera cam)
+	{
+		var maps = (building.Select(g => g.GetComponent<DataController>()).FirstOrDefault(d => d != null) ?? DataController.Instance()).MapsFixedDataBlock;
+		var units = maps.MapsBonusData[0].CreepsPrefabTypes.Select(c => c.CreepMapPrefab).ToArray();
+		Built<TDTK.SpawnManager>().waveList = new[] { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 1 } }
+			.Select(w => new TDTK.Wave { subWaveList = w.Select(i => new TDTK.SubWave { unit = units[i] }).ToList() }).ToList();
+		Add<TDTK.PlatformTD>();
+		Add<PathIndicatorManager>().indicators = new[] { CreepPath("PathA", 0, 0, 10, 0, 10, 10, 30, 10), CreepPath("PathB", 0, -5, 5, -5, 15, -5) }.Select(path =>
+		{
+			var marker = Add<PathIndicator3>(path.name + "Marker");
+			marker.path = path;
+			marker.indicatorT = Child("Indicator", marker).AddComponent<TrailRenderer>().transform;
+			return marker;
+		}).ToArray();
+		var puzzle = Built<PuzzleGameManager>();
+		puzzle.staticTowerWavesList = Enumerable.Range(0, 3).Select(k => new ListStaticTowers { staticTowers = new[] { PresetTower(puzzle, k, maps.TowersData[k], 2) } }).ToArray();
+		var puzzle2 = Add<PuzzleGameManager2>();
+		puzzle2.waves = Enumerable.Range(0, 3).Select(k => new PuzzleWave { waveParentObject = PresetTower(puzzle2, k, maps.TowersData[k], -2).transform.parent.gameObject }).ToArray();
+		var fence = Child("Fence", puzzle2.waves[1].waveParentObject.transform).AddComponent<ObstaclesPuzzle>();
+		fence.transform.localPosition = new Vector3(5, 0, -2);
+		fence.damage = 4;
+		var prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		Built<TimeLineManager>().TimelineObjectPrefab = Child("TimelineIcon", prefabs.transform).AddComponent<Image>().gameObject;
+		Built<BettingGameManager>().prefabResult = Child("BetResult", prefabs.transform).AddComponent<RawImage>().gameObject;
+		cam.gameObject.AddComponent<CameraCinematic>();
+		Add<GameController>(); Add<PlanetParalax>("Planet");
+		var trail = Add<PathEffMenu>("MenuTrail");
+		trail.indicatorT = Child("Indicator", trail).AddComponent<TrailRenderer>().transform;
+		trail.listPointsTrans = Points(trail, 0, 0, 100, 0, 100, 100);
+		var line = Add<LineController>("StarLine");
+		line.gameObject.AddComponent<LineRenderer>();
+		line.StarPoints = Points(line, 0, 0, 50, 80, 120, 40).ToArray();
+	}
+
+	// The tutorials each scene holds. Hint hands are hidden labelled images (the screen lists the
+	// one shown); the tip window's panel starts hidden. OldMap1 is a map scene with the older map-1
+	// tutorial in place of TutorialInGame.
+	static void Tutorials(string scene)
+	{
+		if (scene == Menu)
+		{
+			var manager = Add<TutorialManager>();
+			manager.Hands = Enumerable.Range(0, (int)eTutorialStep.Complete).Select(i => Hand(((eTutorialStep)i).ToString(), manager)).ToArray();
+			return;
+		}
+		if (scene == OldMenu)
+		{
+			var controller = Add<TutorialMenuController>();
+			controller.hands = Hands<TutMenuHands>(controller);
+			controller.textNoteTut = (controller.ObjNoteTut = Hand("Note", controller)).GetComponent<Text>();
+			var menu = Add<TutorialMenu>();
+			menu.tutHands = Hands<TutHands>(menu);
+			return;
+		}
+		Add<TDTK.UIHUD>();
+		var over = Add<TutorialGameOver>();
+		over.tutHands = Hands<TutHands>(over);
+		if (scene == OldMap1)
+		{
+			var map1 = Add<TutorialMap1>();
+			map1.hands = Hands<TutMap1Hands>(map1);
+			map1.hands.Tower1.AddComponent<MoveLoop>();
+			return;
+		}
+		var tut = Add<TutorialInGame>();
+		tut.tips = Hands<TipsInGame>(tut);
+		tut.tips.Window = Add<TutorialWindow>("TipWindow");
+		Panel(tut.tips.Window, tut.tips.Window.transit = NewPanel(tut.tips.Window));
+		foreach (var f in typeof(TutorialInGame).GetFields().Where(f => f.FieldType == typeof(TipsContent)))
+			f.SetValue(tut, new TipsContent { text = "Tip: " + f.Name });
+	}
+
+	static T Hands<T>(Component owner) where T : new()
+	{
+		var hands = new T();
+		foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject))) f.SetValue(hands, Hand(f.Name, owner));
+		return hands;
+	}
+
+	static GameObject Hand(string name, Component owner)
+	{
+		var hand = Child("Hand" + name, owner);
+		hand.AddComponent<Text>().text = "hand " + name;
+		hand.SetActive(false);
+		return hand;
+	}
+
+	static T Built<T>() where T : Component { return building.Select(g => g.GetComponent<T>()).First(c => c != null); }
+
+	static TDTK.PathTD CreepPath(string name, params float[] xz)
+	{
+		var path = Add<TDTK.PathTD>(name);
+		path.waypointTList = Points(path, xz);
+		foreach (var wp in path.waypointTList) wp.localPosition = new Vector3(wp.localPosition.x, 0, wp.localPosition.y);
+		return path;
+	}
+
+	static List<Transform> Points(Component owner, params float[] xy)
+	{
+		return Enumerable.Range(0, xy.Length / 2).Select(i => { var t = Child("Point" + i, owner).transform; t.localPosition = new Vector3(xy[2 * i], xy[2 * i + 1], 0); return t; }).ToList();
+	}
+
+	// A puzzle tower preset at node (2 + 2 * wave, 0, z), in its wave's group under the manager.
+	static TDTK.staticTower PresetTower(Component manager, int wave, TowerMapData data, float z)
+	{
+		var tower = Child(data.name, Child("Wave" + wave, manager).transform).AddComponent<TDTK.staticTower>();
+		tower.transform.localPosition = new Vector3(2 + 2 * wave, 0, z);
+		tower.data = data;
+		return tower;
+	}
+
+	static EVROVIA.TD.AudioDialogX Line(string name, int priority)
+	{
+		return new EVROVIA.TD.AudioDialogX { file = AudioClip.Create(name, 3 * 44100, 1, 44100, false), priority = priority, delayTime = 5f };
 	}
 
 	/// <summary>Adds a script on a new inactive root object; it wakes when the scene is activated.</summary>
@@ -80,11 +380,19 @@ public static class Scenes
 	public static void Activate()
 	{
 		var roots = building.ToList();
-		building.Clear();
 		foreach (var go in roots)
 			foreach (var c in go.GetComponents<Component>().ToList()) Wire(c, c, 0);
+		building.Clear();
+		foreach (var c in roots.SelectMany(g => g.GetComponents<MonoBehaviour>()))
+		{
+			var panel = panels.Select(p => c.GetType().GetField(p)?.GetValue(c) as GameObject).FirstOrDefault(p => p != null);
+			if (panel != null) foreach (var part in c.transform.Cast<Transform>().Where(t => t != panel.transform).ToList()) part.SetParent(panel.transform, false);
+		}
 		foreach (var go in roots) go.SetActive(true);
 	}
+
+	// Screens that show and hide one panel hold their parts (texts, buttons...) in it.
+	static readonly string[] panels = { "ShopPanel", "UpgradePanel", "SettingPanel", "WarningPanel", "PanelMapSelect", "MapConfirm", "MapInfoPanel", "LoadingPanel" };
 
 	// A reference left empty gets the scene's object of that game type, or a blank placeholder:
 	// a child object holding the part (text, image, button...), or a blank asset. Inline
@@ -130,8 +438,8 @@ public static class Scenes
 			if (existing != null || depth > 0) return existing;
 		}
 		var child = Child(name, owner);
-		// Game scripts sit on UI objects, which carry an image.
-		if (type.Assembly == game) child.AddComponent<Image>();
+		// Game scripts and buttons sit on UI objects, which carry an image.
+		if (type.Assembly == game || typeof(Selectable).IsAssignableFrom(type)) child.AddComponent<Image>();
 		var part = child.GetComponent(type) ?? child.AddComponent(type);
 		Wire(part, part, depth + 1);
 		return part;
@@ -147,22 +455,51 @@ public static class Scenes
 	}
 
 	/// <summary>Delivers a tap: "Type.Method[:arg,arg]" calls that public method on the scene's
-	/// object of that type (or the static one); "wait:seconds" runs the clock.</summary>
+	/// object of that type ("Type[n]": its n-th active one, from 0; or the static one) and prints what it returns; "wait:seconds" runs the clock; "swipe:View,dx" and
+	/// "click:Object" deliver a swipe over a scroll view and a click on a 3D object; "drag:From,To" drags
+	/// the card in the object named From (a name or path) and drops it on To.</summary>
 	public static void Tap(string tap)
 	{
 		Console.WriteLine("> " + tap);
 		var parts = tap.Split(new[] { ':' }, 2);
 		if (parts[0] == "wait") { EngineHost.Advance(float.Parse(parts[1], CultureInfo.InvariantCulture)); return; }
 		var args = parts.Length > 1 ? parts[1].Split(',') : new string[0];
+		if (parts[0] == "drag") { Drag(GameObject.Find(args[0]), GameObject.Find(args[1])); EngineHost.Advance(0.5f); return; }
+		if (parts[0] == "swipe") { Swipe(GameObject.Find(args[0]), float.Parse(args[1], CultureInfo.InvariantCulture)); EngineHost.Advance(0.5f); return; }
+		// A click on a 3D object (name or path): pressed and released over its collider.
+		if (parts[0] == "click") { var hit = GameObject.Find(args[0]); hit.SendMessage("OnMouseDown"); hit.SendMessage("OnMouseUp"); EngineHost.Advance(0.5f); return; }
 		int dot = parts[0].LastIndexOf('.');
 		var typeName = parts[0].Substring(0, dot);
+		int nth = 0, bracket = typeName.IndexOf('[');
+		if (bracket > 0) { nth = int.Parse(typeName.Substring(bracket + 1).TrimEnd(']')); typeName = typeName.Substring(0, bracket); }
 		var type = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).First(x => x.FullName == typeName || x.Name == typeName);
-		var method = type.GetMethods().First(m => m.Name == parts[0].Substring(dot + 1) && m.GetParameters().Length == args.Length);
-		var target = method.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type);
-		var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+		var method = type.GetMethods().First(m => m.Name == parts[0].Substring(dot + 1) && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters().Length);
+		var target = method.IsStatic ? null : UnityEngine.Object.FindObjectsOfType(type)[nth];
+		var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
 			: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-		method.Invoke(target, values);
+		var result = method.Invoke(target, values);
+		if (method.ReturnType != typeof(void)) Console.WriteLine("  = " + (result is UnityEngine.Object o ? o.name : result));
 		EngineHost.Advance(0.5f);
+	}
+
+	// A finger swept sideways by dx over a scroll view: begin drag, drag, end drag.
+	static void Swipe(GameObject view, float dx)
+	{
+		var e = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = view, delta = new Vector2(dx, 0) };
+		foreach (var h in view.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>()) h.OnBeginDrag(e);
+		foreach (var h in view.GetComponents<UnityEngine.EventSystems.IDragHandler>()) h.OnDrag(e);
+		foreach (var h in view.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(e);
+	}
+
+	// As the event system does: begin drag, pointer enters the target, drop on it, end drag.
+	static void Drag(GameObject from, GameObject to)
+	{
+		var card = from.GetComponentInChildren<UnityEngine.EventSystems.IBeginDragHandler>();
+		var e = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = ((Component)card).gameObject, pointerEnter = to };
+		card.OnBeginDrag(e);
+		foreach (var h in to.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>()) h.OnPointerEnter(e);
+		foreach (var h in to.GetComponents<UnityEngine.EventSystems.IDropHandler>()) h.OnDrop(e);
+		foreach (var h in e.pointerDrag.GetComponents<UnityEngine.EventSystems.IEndDragHandler>()) h.OnEndDrag(e);
 	}
 
 	/// <summary>What the screen shows: each active text with its object's path.</summary>
@@ -174,4 +511,12 @@ public static class Scenes
 	}
 
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+}
+
+/// <summary>What the inspector wires to a transition's end: runs when its object is faded out (hidden, not destroyed).</summary>
+public class WhenHidden : MonoBehaviour
+{
+	public Action then;
+
+	void OnDisable() { if (!gameObject.activeSelf) then(); }
 }

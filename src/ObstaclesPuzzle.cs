@@ -97,6 +97,7 @@ public class ObstaclesPuzzle : MonoBehaviour
         }
 
         tempPos.y = rootY;
+        unit.transform.position = tempPos;
         ApplyDamage(unit);
     }
 

@@ -14,6 +14,14 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public GameObject[] Hands;
 
+    /// <summary>
+    /// The menu screen each step's button is on, indexed by eTutorialStep.
+    /// </summary>
+    static readonly DataController.MenuScene[] stepScenes = {
+        DataController.MenuScene.mapSelect, DataController.MenuScene.upgrade, DataController.MenuScene.mapSelect,
+        DataController.MenuScene.mapSelect, DataController.MenuScene.confirm
+    };
+
     static TutorialManager instance;
     eTutorialStep curStep;
     bool isRunTutorial;
@@ -62,12 +70,13 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A tutorial button was pressed: the step moves on. The hands of ChooseMap and PlayConfirm
-    /// wait for their screen to show.
+    /// A tutorial button was pressed on the step's screen: the step moves on. The hands of
+    /// ChooseMap and PlayConfirm wait for their screen to show.
     /// </summary>
     public static void OnButtonClick()
     {
         if (instance == null || !instance.isRunTutorial) return;
+        if (DataController.Instance().CurrentMenuScene != stepScenes[(int)instance.curStep]) return;
         switch (instance.curStep)
         {
             case eTutorialStep.TapUpgrade:

@@ -310,7 +310,7 @@ public class TutorialGameOver : MonoBehaviour
         onTrueEvent = () =>
         {
             HideTutShopTower();
-            StartCoroutine(IEShowTutUnlockTowerPlasma());
+            StartCoroutine(IEShowTutUnlockTowerPlasma2());
         };
 
         onFalseEvent = (messageType) =>

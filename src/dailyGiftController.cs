@@ -192,8 +192,7 @@ public class dailyGiftController : MonoBehaviour
 		targetTime = startTime + System.TimeSpan.FromHours(4);
 		timespan = targetTime - System.DateTime.Now;
 
-		// Passes only the seconds component (0 to 59) of the remaining time, not TotalSeconds.
-		NotificationManager.Instance().ShowNotiAvailableDailyGift(timespan.Seconds);
+		NotificationManager.Instance().ShowNotiAvailableDailyGift((int)timespan.TotalSeconds);
 
 		// Updates once per second; Hours drops whole days, which a four-hour window never reaches.
 		while (timespan.TotalSeconds > 0)

@@ -14,7 +14,8 @@ public class newUpgrade : MonoBehaviour
     public GameObject UpgradePanel;
     public GameObject CardsPanel;
     public GameObject DetailPanel;
-    public List<NewUpgradeData> UpgradeDatas;
+    public NewUpgradeData CardPrefab;
+    public Transform ParentCards;
     public TextMeshProUGUI DetailNameText;
     public newLevelButtonDetail LevelButtonPrefab;
     public Transform ParentLevelButtons;
@@ -35,6 +36,7 @@ public class newUpgrade : MonoBehaviour
 
     private DataController.MenuScene PreviousScene;
     private TowerMapData currentTowerData;
+    private List<NewUpgradeData> cards = new List<NewUpgradeData>();
     private string goldIcon = "<sprite=4>";
 
     protected void Awake()
@@ -98,9 +100,10 @@ public class newUpgrade : MonoBehaviour
     /// </summary>
     public bool IsAvailableUpgrade()
     {
-        for (int i = 0; i < UpgradeDatas.Count; i++)
+        List<TowerMapData> towers = DataController.Instance().MapsFixedDataBlock.TowersData;
+        for (int i = 0; i < towers.Count; i++)
         {
-            if (!UpgradeDatas[i].TowerData.isSpeacial && CanBuyNextLevel(UpgradeDatas[i].TowerData))
+            if (!towers[i].isSpeacial && CanBuyNextLevel(towers[i]))
             {
                 return true;
             }
@@ -109,16 +112,26 @@ public class newUpgrade : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes the cards; with isShowDetail the rows of the current tower are rebuilt and stay
-    /// shown, otherwise the cards are shown.
+    /// Refreshes the cards, one per tower of the data, made on the first call; special towers,
+    /// which maps hand out, are locked. With isShowDetail the rows of the current tower are
+    /// rebuilt and stay shown, otherwise the cards are shown.
     /// </summary>
     public void ReloadData(bool isShowDetail)
     {
-        for (int i = 0; i < UpgradeDatas.Count; i++)
+        List<TowerMapData> towers = DataController.Instance().MapsFixedDataBlock.TowersData;
+        for (int i = 0; i < towers.Count; i++)
         {
-            TowerMapData data = UpgradeDatas[i].TowerData;
-            UpgradeDatas[i].SetLock(data.isSpeacial);
-            UpgradeDatas[i].Init(!data.isSpeacial && CanBuyNextLevel(data), GetCurrentLevel(data));
+            if (cards.Count <= i)
+            {
+                GameObject obj = Instantiate(CardPrefab.gameObject);
+                obj.transform.SetParent(ParentCards);
+                obj.transform.localPosition = Vector3.zero;
+                obj.transform.localScale = Vector3.one;
+                cards.Add(obj.GetComponent<NewUpgradeData>());
+            }
+            cards[i].TowerData = towers[i];
+            cards[i].SetLock(towers[i].isSpeacial);
+            cards[i].Init(!towers[i].isSpeacial && CanBuyNextLevel(towers[i]), GetCurrentLevel(towers[i]));
         }
         if (isShowDetail && currentTowerData != null)
         {

@@ -142,8 +142,8 @@ public class PuzzleGameManager2 : MonoBehaviour
         {
             yield return MathUtils.GetWaitForSeconds(0.5f);
 
-            staticTower[] curWaveTowers = GetComponentsFromChildren<staticTower>(waves[curWave].waveParentObject);
             ShowWave(waves[curWave].waveParentObject);
+            staticTower[] curWaveTowers = GetComponentsFromChildren<staticTower>(waves[curWave].waveParentObject);
             for (int j = 0; j < curWaveTowers.Length; j++) curWaveTowers[j].BuildTower();
 
             ObstaclesPuzzle[] curWaveObstacles = GetComponentsFromChildren<ObstaclesPuzzle>(waves[curWave].waveParentObject);

@@ -10,10 +10,12 @@ public class ProgressTests
 	{
 		Play.Fresh();
 		var data = DataController.Instance();
-		Assert.Single(data._ListMapDataUnlocked);
-		Assert.Equal(20, data._UserData.DiamondCount);
+		Assert.Equal(0, Assert.Single(data._ListMapDataUnlocked).StarPass);
+		Assert.Equal((0, 20, 1), (data._UserData.GoldCount, data._UserData.DiamondCount, data._UserData.SlotTowerCount));
+		Assert.Empty(data._UserData.TowerUnlocked);
 
 		data._UserData.GoldCount = 450;
+		data._UserData.DiamondCount = 7;
 		data._UserData.SlotTowerCount = 3;
 		data.UnlockNewTower(2);
 		data.UnlockNewTowerLevel(2);
@@ -23,11 +25,22 @@ public class ProgressTests
 		Scenes.Start();
 		var again = DataController.Instance();
 		Assert.NotSame(data, again);
-		Assert.Equal(450, again._UserData.GoldCount);
-		Assert.Equal(3, again._UserData.SlotTowerCount);
+		Assert.Equal((450, 7, 3), (again._UserData.GoldCount, again._UserData.DiamondCount, again._UserData.SlotTowerCount));
 		var tower = again._UserData.TowerUnlocked.Single(t => t.IDPrefab == 2);
-		Assert.Equal(1, tower.UnlockLevel);
+		Assert.Equal((0, 1), (tower.SlotNumber, tower.UnlockLevel));
 		Assert.Equal(3, again._ListMapDataUnlocked[0].StarPass);
+	}
+
+	[Fact]
+	public void QuitSavesButARestartWithoutSavingForgets()
+	{
+		Play.Fresh();
+		DataController.Instance()._UserData.GoldCount = 120;
+		EngineHost.ApplicationQuit();
+		DataController.Instance()._UserData.GoldCount = 999;
+
+		Scenes.Start();
+		Assert.Equal(120, DataController.Instance()._UserData.GoldCount);
 	}
 
 	[Fact]
@@ -45,6 +58,7 @@ public class ProgressTests
 
 		data.UnlockNewTower(8);
 		data.UnlockNewTower(9);
+		Assert.Equal(4, data._UserData.TowerUnlocked.Single(t => t.IDPrefab == 8).SlotNumber);
 		Assert.Equal(-1, data._UserData.TowerUnlocked.Single(t => t.IDPrefab == 9).SlotNumber);
 	}
 
@@ -53,10 +67,9 @@ public class ProgressTests
 	{
 		Play.Fresh();
 		var data = DataController.Instance();
-		var tips = data.MapsFixedDataBlock.Tips;
-		var first = Enumerable.Range(0, tips.Count).Select(_ => data.GetTip()).ToList();
-		Assert.Equal(tips.OrderBy(t => t), first.OrderBy(t => t));
-		Assert.Contains(data.GetTip(), tips);
+		var tips = data.MapsFixedDataBlock.Tips.OrderBy(t => t).ToList();
+		for (int round = 0; round < 3; round++)
+			Assert.Equal(tips, Enumerable.Range(0, tips.Count).Select(_ => data.GetTip()).OrderBy(t => t));
 	}
 
 	[Fact]
@@ -64,10 +77,14 @@ public class ProgressTests
 	{
 		Play.Fresh();
 		var data = DataController.Instance();
+		var maps = data.MapsFixedDataBlock;
 		data.CurrentIndexMap = 0;
-		data.CurrentTypeMode = 1;
-		data.CurrentHardMode = 1;
-		Assert.Same(data.MapsFixedDataBlock.HardMapsBonusData[0], DataController.GetCurrentMapData());
+		foreach (var (type, hard, list) in new[] { (0, 0, maps.MapsData), (0, 1, maps.HardMapsData), (1, 0, maps.MapsBonusData), (1, 1, maps.HardMapsBonusData) })
+		{
+			data.CurrentTypeMode = type;
+			data.CurrentHardMode = hard;
+			Assert.Same(list[0], DataController.GetCurrentMapData());
+		}
 		data.CurrentHardMode = 2;
 		Assert.Null(DataController.GetCurrentMapData());
 	}

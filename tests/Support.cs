@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 // The stand-in engine is one static world, so tests run one at a time.
@@ -12,6 +14,14 @@ static class Play
 	{
 		var folder = Path.Combine(Path.GetTempPath(), "td-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
+		// A new run of the app: no objects, listeners or once-a-run flags are left over from earlier
+		// tests (destroying an earlier ServicesManager makes Singleton's Instance null for the process).
+		EngineHost.Reset();
+		typeof(Singleton<ServicesManager>).GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		ValvirelHelper.instance = new ValvirelHelper();
+		EventManager.ClearListeners();
+		foreach (var f in typeof(TDTK.TDTK).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		Scenes.Start(scene);
 		return folder;
 	}

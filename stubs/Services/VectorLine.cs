@@ -1,4 +1,5 @@
 // Stand-in for Vectrosity's VectorLine: a 3D line that holds its colour, points, joins and type.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Vectrosity
@@ -10,8 +11,10 @@ namespace Vectrosity
 	{
 		public Joins joins;
 		public LineType lineType;
-		readonly Color color;
-		readonly Vector3[] points;
+		public readonly Color color;
+		public readonly Vector3[] points;
+		/// <summary>Every line drawn, so the host can see what is on screen.</summary>
+		public static readonly List<VectorLine> Drawn = new List<VectorLine>();
 
 		VectorLine(Color color, Vector3[] points)
 		{
@@ -19,6 +22,11 @@ namespace Vectrosity
 			this.points = points;
 		}
 
-		public static VectorLine SetLine3D(Color color, params Vector3[] points) { return new VectorLine(color, points); }
+		public static VectorLine SetLine3D(Color color, params Vector3[] points)
+		{
+			var line = new VectorLine(color, points);
+			Drawn.Add(line);
+			return line;
+		}
 	}
 }

@@ -18,8 +18,9 @@ namespace TDTK
     public class BuildManager : MonoBehaviour
     {
         private static BuildManager instance;
-        public List<UnitTower> towerList = new List<UnitTower>();
-        public List<UnitTower> builtTowers = new List<UnitTower>();
+        // Kept by the toolkit itself, not set in a scene.
+        internal List<UnitTower> towerList = new List<UnitTower>();
+        internal List<UnitTower> builtTowers = new List<UnitTower>();
         public static UnitTower lastTowerBuilt;
 
         protected void Awake() { instance = this; }

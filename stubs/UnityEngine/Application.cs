@@ -48,7 +48,7 @@ namespace UnityEngine
 	{
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
-		// Each key maps to its kind ("int" or "float") and the value as text.
+		// Each key maps to its kind ("int", "float" or "string") and the value as text.
 		static Dictionary<string, string[]> Load()
 		{
 			var file = FilePath;
@@ -71,6 +71,8 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, "float"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key, "string") ?? defaultValue; }
+		public static void SetString(string key, string value) { Set(key, "string", value); }
 		public static void DeleteAll() { if (File.Exists(FilePath)) File.Delete(FilePath); }
 		/// <summary>Nothing is pending: every change is already in the file.</summary>
 		public static void Save() { }

@@ -67,11 +67,12 @@ namespace AlienDemons.Data
         public int TimePlayed;
     }
     /// <summary>
-    /// Keeps Data in one binary file under Application.persistentDataPath.
+    /// Keeps Data in PlayerPrefs, binary-serialized under one key, so clearing the prefs (settings
+    /// reset, clear all data) starts a new player.
     /// </summary>
     public class DataManager
     {
-        private const string FileName = "data.dat";
+        private const string Key = "Data";
         private static DataManager _instance;
 
         public static DataManager Instance()
@@ -84,37 +85,32 @@ namespace AlienDemons.Data
         }
 
         /// <summary>
-        /// Read on each call, so the path follows persistentDataPath if it changes.
-        /// </summary>
-        private string FilePath
-        {
-            get { return Path.Combine(Application.persistentDataPath, FileName); }
-        }
-
-        /// <summary>
-        /// With no saved file yet (first start) a new player's Data is returned.
+        /// With nothing saved yet (first start) a new player's Data is returned.
         /// </summary>
         public Data LoadData()
         {
-            if (!File.Exists(FilePath))
+            string saved = PlayerPrefs.GetString(Key, string.Empty);
+            if (saved == string.Empty)
             {
                 return new Data();
             }
-            using (FileStream file = File.OpenRead(FilePath))
+            using (MemoryStream stream = new MemoryStream(System.Convert.FromBase64String(saved)))
             {
-                return (Data)new BinaryFormatter().Deserialize(file);
+                return (Data)new BinaryFormatter().Deserialize(stream);
             }
         }
 
         /// <summary>
-        /// Overwrites the saved file with this Data.
+        /// Overwrites the saved Data.
         /// </summary>
         public void SaveData(Data data)
         {
-            using (FileStream file = File.Create(FilePath))
+            using (MemoryStream stream = new MemoryStream())
             {
-                new BinaryFormatter().Serialize(file, data);
+                new BinaryFormatter().Serialize(stream, data);
+                PlayerPrefs.SetString(Key, System.Convert.ToBase64String(stream.ToArray()));
             }
+            PlayerPrefs.Save();
         }
     }
 }

@@ -348,16 +348,15 @@ namespace EVROVIA.TD
                 {
                     sfxPlayings[fileId]++;
                     // Distance is the view-space Manhattan distance from the centre: 0 at the
-                    // centre and 1 at a corner. The result is capped at minVolumn. Example: at the
-                    // centre in view, Min(1, 0.3) gives 0.3.
-                    source.PlayOneShot(file, source.volume * volumnFactor * Mathf.Min(1f - DistanceCameraView(position), minVolumn));
+                    // centre and 1 at a corner. The volume falls with it down to minVolumn.
+                    source.PlayOneShot(file, source.volume * volumnFactor * Mathf.Max(1f - DistanceCameraView(position), minVolumn));
                     StartCoroutine(IEWaitSfxEnd(fileId, sfxPlayings));
                 }
             }
             else
             {
                 sfxPlayings[fileId] = 1;
-                source.PlayOneShot(file, source.volume * volumnFactor * Mathf.Min(1f - DistanceCameraView(position), minVolumn));
+                source.PlayOneShot(file, source.volume * volumnFactor * Mathf.Max(1f - DistanceCameraView(position), minVolumn));
                 StartCoroutine(IEWaitSfxEnd(fileId, sfxPlayings));
             }
         }
