@@ -74,6 +74,7 @@ public static class Scenes
 		}).ToList();
 		confirm.ListTowerSlotPicked = Enumerable.Range(0, 6).Select(i => (NewDropMeUser)Make(typeof(NewDropMeUser), "TurretSlot" + i, confirm, 0)).ToList();
 		for (int i = 0; i < 6; i++) confirm.ListTowerSlotPicked[i].slotNumber = i;
+		Child("DropBar", confirm).AddComponent<NewDropBar>().ListDrops = confirm.ListTowerSlotPicked.ToArray();
 	}
 
 	// An icon per main map and a "coming soon" icon after them, an icon per bonus map joined to the
@@ -87,6 +88,7 @@ public static class Scenes
 		var hard = Child("HardButton", map);
 		hard.AddComponent<RawImage>();
 		map.HardButton = hard.AddComponent<Button>();
+		for (int i = 0; i < 2; i++) Child("Planet" + i, map).AddComponent<planetController>().index = i;
 	}
 
 	// Font materials: Radiant, Magnetic, Photon, then the plain ones the screens use (up to index 4).
@@ -96,10 +98,11 @@ public static class Scenes
 		fonts.LightsFonts = Enumerable.Range(0, 5).Select(i => (Material)Make(typeof(Material), "Light" + i, fonts, 0)).ToArray();
 	}
 
-	// The creep row prefab and the six lines of the creep panel.
+	// The creep row prefab, the six lines of the creep panel and the viewer a drag spins the creep in.
 	static void MapInfo(newMapInfo info)
 	{
 		info.CreepDataPrefab = Prefab(typeof(newCreepData), "CreepData", info);
+		Child("CreepViewer", info).AddComponent<DragModel>();
 		info.MonsteInfoText = Enumerable.Range(0, 6).Select(i => (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "MonsteInfoText" + i, info, 0)).ToArray();
 	}
 

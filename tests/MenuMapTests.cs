@@ -53,7 +53,7 @@ public class MenuMapTests
 		Assert.Equal("6/20", GoldTabController.instance.StarsText.text);
 		Assert.Equal("1500", GoldTabController.instance.GoldText.text);
 
-		map.PlanetClickButton(0);
+		map.GetComponentInChildren<planetController>().Click();
 		Assert.Equal("Stars Collected: 6/40<sprite=0>\nLocations Revealed: 3/10", map.PlanetInfoText.text);
 	}
 
@@ -86,8 +86,9 @@ public class MenuMapTests
 		Data.UnlockNewTower(1);
 		Data._UserData.TowerUnlocked[0].SlotNumber = -1;
 		OpenConfirm(0, 0, 0);
-		Scenes.Tap("drag:HomePlasma,TurretSlot0");
+		Scenes.Tap("drag:HomePlasma,DropBar");
 		Assert.Equal(0, Data._UserData.TowerUnlocked[0].SlotNumber);
+		Assert.Equal("TurretSlot0", GameObject.Find("Plasma(Clone)").transform.parent.name);
 
 		newConfirm.instance.PlayButtonClick();
 		Assert.True(newLoading.instance.LoadingPanel.activeSelf);
@@ -165,5 +166,8 @@ public class MenuMapTests
 		rows[1].ButtonInfoClick();
 		Assert.Equal(new[] { 0, 1 }, Data._UserData.CreepIDUnlocked);
 		Assert.Equal("Spider", info.MonsteInfoNameText.text);
+
+		Scenes.Tap("swipe:CreepViewer,30");
+		Assert.Equal(330, info.PosModelCreep.GetChild(1).localEulerAngles.y, 1);
 	}
 }
