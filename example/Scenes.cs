@@ -63,16 +63,16 @@ public static class Scenes
 	static void Confirm(newConfirm confirm)
 	{
 		confirm.gameObject.AddComponent<Canvas>();
-		confirm.ImageIcon = ((Image)Make(typeof(Image), "ImageIcon", confirm, 0)).gameObject;
+		confirm.ImageIcon = Part<Image>("ImageIcon", confirm).gameObject;
 		confirm.ListTowerDrops = content.TowersData.Select(t =>
 		{
-			var home = (NewDropMeBase)Make(typeof(NewDropMeBase), "Home" + t.name, confirm, 0);
+			var home = Part<NewDropMeBase>("Home" + t.name, confirm);
 			home.towerData = t;
 			home.PrefabDrag = Prefab(typeof(NewDragMe), t.name, home);
 			home.PrefabDrag.AddComponent<CanvasGroup>();
 			return home;
 		}).ToList();
-		confirm.ListTowerSlotPicked = Enumerable.Range(0, 6).Select(i => (NewDropMeUser)Make(typeof(NewDropMeUser), "TurretSlot" + i, confirm, 0)).ToList();
+		confirm.ListTowerSlotPicked = Parts<NewDropMeUser>("TurretSlot", 6, confirm).ToList();
 		for (int i = 0; i < 6; i++) confirm.ListTowerSlotPicked[i].slotNumber = i;
 		Child("DropBar", confirm).AddComponent<NewDropBar>().ListDrops = confirm.ListTowerSlotPicked.ToArray();
 	}
@@ -81,9 +81,9 @@ public static class Scenes
 	// second main icon, and the hard-mode button, which carries a raw image.
 	static void MapSelect(MapSelectController map)
 	{
-		map.levelIcons = Enumerable.Range(0, content.MapsData.Count + 1).Select(i => (NewLevelData)Make(typeof(NewLevelData), "Level" + (i + 1), map, 0)).ToArray();
+		map.levelIcons = Parts<NewLevelData>("Level", content.MapsData.Count + 1, map, 1);
 		map.levelIcons[content.MapsData.Count].isComingSoon = true;
-		map.levelBonusIcons = Enumerable.Range(0, content.MapsBonusData.Count).Select(i => (NewLevelData)Make(typeof(NewLevelData), "Bonus" + (i + 1), map, 0)).ToArray();
+		map.levelBonusIcons = Parts<NewLevelData>("Bonus", content.MapsBonusData.Count, map, 1);
 		map.levelIconUnlockBonus = map.levelBonusIcons.Select(b => map.levelIcons[1]).ToArray();
 		var hard = Child("HardButton", map);
 		hard.AddComponent<RawImage>();
@@ -94,8 +94,8 @@ public static class Scenes
 	// Font materials: Radiant, Magnetic, Photon, then the plain ones the screens use (up to index 4).
 	static void Fonts(newFontManager fonts)
 	{
-		fonts.MediumFonts = Enumerable.Range(0, 5).Select(i => (Material)Make(typeof(Material), "Medium" + i, fonts, 0)).ToArray();
-		fonts.LightsFonts = Enumerable.Range(0, 5).Select(i => (Material)Make(typeof(Material), "Light" + i, fonts, 0)).ToArray();
+		fonts.MediumFonts = Parts<Material>("Medium", 5, fonts);
+		fonts.LightsFonts = Parts<Material>("Light", 5, fonts);
 	}
 
 	// The creep row prefab, the six lines of the creep panel and the viewer a drag spins the creep in.
@@ -103,7 +103,7 @@ public static class Scenes
 	{
 		info.CreepDataPrefab = Prefab(typeof(newCreepData), "CreepData", info);
 		Child("CreepViewer", info).AddComponent<DragModel>();
-		info.MonsteInfoText = Enumerable.Range(0, 6).Select(i => (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "MonsteInfoText" + i, info, 0)).ToArray();
+		info.MonsteInfoText = Parts<TextMeshProUGUI>("MonsteInfoText", 6, info);
 	}
 
 	/// <summary>A prefab holding a wired part of that type: kept under an inactive object, out of the scene.</summary>
@@ -124,8 +124,8 @@ public static class Scenes
 		gift.CloseChest.AddComponent<DG.Tweening.DOTweenAnimation>();
 		gift.OpenChest = Child("OpenChest", panel);
 		gift.LightEffects = Child("LightEffects", panel);
-		gift.GoldText = (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "GoldText", panel, 0);
-		gift.Buttons = new[] { "Button X2", "Button OK" }.Select(n => ((Button)Make(typeof(Button), n, panel, 0)).gameObject).ToArray();
+		gift.GoldText = Part<TextMeshProUGUI>("GoldText", panel);
+		gift.Buttons = new[] { "Button X2", "Button OK" }.Select(n => Part<Button>(n, panel).gameObject).ToArray();
 	}
 
 	// The cards sit in the cards panel; the chosen tower's name and level rows (whose status image is
@@ -136,7 +136,7 @@ public static class Scenes
 		upgrade.DetailPanel = Child("DetailPanel", upgrade);
 		upgrade.ParentCards = Child("ParentCards", upgrade.CardsPanel.transform).transform;
 		upgrade.ParentLevelButtons = Child("ParentLevelButtons", upgrade.DetailPanel.transform).transform;
-		upgrade.DetailNameText = (TextMeshProUGUI)Make(typeof(TextMeshProUGUI), "DetailNameText", upgrade.DetailPanel.transform, 0);
+		upgrade.DetailNameText = Part<TextMeshProUGUI>("DetailNameText", upgrade.DetailPanel.transform);
 		upgrade.CardPrefab = Prefab(typeof(NewUpgradeData), "Card", upgrade).GetComponent<NewUpgradeData>();
 		upgrade.LevelButtonPrefab = Prefab(typeof(newLevelButtonDetail), "LevelButton", upgrade).GetComponent<newLevelButtonDetail>();
 		upgrade.LevelButtonPrefab.ImageButtonStatus.gameObject.AddComponent<Button>();
@@ -146,11 +146,11 @@ public static class Scenes
 	// the legendary tower's card (the RailGun).
 	static void Shop(newShop shop)
 	{
-		shop.Tabs = Enumerable.Range(0, 5).Select(i => (Image)Make(typeof(Image), "Tab" + i, shop, 0)).ToArray();
-		shop.SnapController = (HorizontalScrollSnap)Make(typeof(HorizontalScrollSnap), "Scroll View", shop, 0);
+		shop.Tabs = Parts<Image>("Tab", 5, shop);
+		shop.SnapController = Part<HorizontalScrollSnap>("Scroll View", shop);
 		var items = Child("Content", shop.SnapController);
 		for (int i = 0; i < 19; i++) Child("Item" + i, items.transform).transform.localPosition = new Vector3(400 * i, 0, 0);
-		shop.RailGunButton = (NewUpgradeData)Make(typeof(NewUpgradeData), "RailGunButton", shop, 0);
+		shop.RailGunButton = Part<NewUpgradeData>("RailGunButton", shop);
 		shop.RailGunButton.TowerData = content.TowersData[2];
 	}
 
@@ -169,7 +169,7 @@ public static class Scenes
 		menu2.PanelMenu1 = Child("PanelMenu1", menu2).AddComponent<CanvasGroup>().gameObject;
 		var info = Add<DialogInformation>();
 		Panel(info, info.thisDialogTransit = NewPanel(info));
-		menu.transitLoading = (TransitionalObject)Make(typeof(TransitionalObject), "LoadingFade", menu, 0);
+		menu.transitLoading = Part<TransitionalObject>("LoadingFade", menu);
 		menu.transitLoading.gameObject.AddComponent<WhenHidden>().then = menu.HideLoadingScreen;
 		Panel(dialog, dialog.mainTransition = NewPanel(dialog));
 		dialog.UpdatedText.text = "What's new: four Sirius maps and a bonus map.";
@@ -183,14 +183,14 @@ public static class Scenes
 		confirm.towerScroller = Sized(confirm, confirm.sizeCellView);
 		confirm.towerCellViewPrefab = Prefab(typeof(TowerCellView), "TowerCell", confirm).GetComponent<TowerCellView>();
 		confirm.creepSlotViewPrefab = Prefab(typeof(CreepSlotCellView), "CreepSlot", confirm).GetComponent<CreepSlotCellView>();
-		confirm.ListSlotCell = Enumerable.Range(0, 6).Select(i => (TowerSlotCellView)Make(typeof(TowerSlotCellView), "TowerSlot" + i, confirm, 0)).ToList();
-		confirm.MonsteInfoText = Enumerable.Range(0, 5).Select(i => (Text)Make(typeof(Text), "MonsterInfo" + i, confirm, 0)).ToArray();
+		confirm.ListSlotCell = Parts<TowerSlotCellView>("TowerSlot", 6, confirm).ToList();
+		confirm.MonsteInfoText = Parts<Text>("MonsterInfo", 5, confirm);
 		Panel(confirm, confirm.transitConfirm = NewPanel(confirm), "LoadingCine", "Textloading", "transitPopupDiamondBoxes", "Prefabs");
 		confirm.GoldCountText.gameObject.AddComponent<Text>(); confirm.DiamondCountText.gameObject.AddComponent<Text>();
 		confirm3D.thisdata = content.MapsData[0];
 		confirm3D.ListPrefab = content.MapsBonusData[0].CreepsPrefabTypes.Select(c =>
 		{
-			var model = (CreepUIClick)Make(typeof(CreepUIClick), c.name, confirm3D, 0);
+			var model = Part<CreepUIClick>(c.name, confirm3D);
 			model.creepdata = c;
 			model.gameObject.AddComponent<Collider>();
 			return model;
@@ -198,7 +198,7 @@ public static class Scenes
 		confirm3D.ListPointTower = Enumerable.Range(0, 6).Select(i => Child("Point" + i, confirm3D).transform).ToList();
 		confirm3D.ListIndicatorTower = Enumerable.Range(0, 6).Select(i =>
 		{
-			var tile = (IndicatorUIClick)Make(typeof(IndicatorUIClick), "Tile" + i, confirm3D, 0);
+			var tile = Part<IndicatorUIClick>("Tile" + i, confirm3D);
 			tile.CurrentSlotIndex = i;
 			tile.gameObject.AddComponent<Collider2D>();
 			tile.gameObject.SetActive(false);
@@ -209,16 +209,16 @@ public static class Scenes
 			part.transform.SetParent(confirm3D.transitMonsterChoose.transform, false);
 		confirm3D.transitMonsterChoose.gameObject.SetActive(false);
 		confirm3D.transitTowerChoose.gameObject.SetActive(false);
-		var picker = (SelectTowerController)Make(typeof(SelectTowerController), "TowerPicker", confirm3D.transitTowerChoose, 0);
+		var picker = Part<SelectTowerController>("TowerPicker", confirm3D.transitTowerChoose);
 		picker.towers = content.TowersData.Select(t =>
 		{
-			var button = (SelectTowerButton)Make(typeof(SelectTowerButton), t.name, picker, 0);
+			var button = Part<SelectTowerButton>(t.name, picker);
 			button.towerData = t;
 			return button;
 		}).ToArray();
 	}
 
-	static TransitionalObject NewPanel(Component screen) { return (TransitionalObject)Make(typeof(TransitionalObject), "Panel", screen, 0); }
+	static TransitionalObject NewPanel(Component screen) { return Part<TransitionalObject>("Panel", screen); }
 
 	// Wires the screen, then moves its parts (all but the named ones) into its panel and hides it.
 	static void Panel(Component screen, TransitionalObject panel, params string[] outside)
@@ -231,7 +231,7 @@ public static class Scenes
 
 	static EnhancedUI.EnhancedScroller.EnhancedScroller Sized(Component owner, float width)
 	{
-		var scroller = (EnhancedUI.EnhancedScroller.EnhancedScroller)Make(typeof(EnhancedUI.EnhancedScroller.EnhancedScroller), "Scroller", owner, 0);
+		var scroller = Part<EnhancedUI.EnhancedScroller.EnhancedScroller>("Scroller", owner);
 		((RectTransform)scroller.transform).sizeDelta = new Vector2(width, 100);
 		return scroller;
 	}
@@ -255,8 +255,7 @@ public static class Scenes
 	// behind, the menu trail and the star line.
 	static void BuildLevel(Camera cam)
 	{
-		var maps = (building.Select(g => g.GetComponent<DataController>()).FirstOrDefault(d => d != null) ?? DataController.Instance()).MapsFixedDataBlock;
-		var units = maps.MapsBonusData[0].CreepsPrefabTypes.Select(c => c.CreepMapPrefab).ToArray();
+		var units = content.MapsBonusData[0].CreepsPrefabTypes.Select(c => c.CreepMapPrefab).ToArray();
 		Built<TDTK.SpawnManager>().waveList = new[] { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 1 } }
 			.Select(w => new TDTK.Wave { subWaveList = w.Select(i => new TDTK.SubWave { unit = units[i] }).ToList() }).ToList();
 		Add<TDTK.PlatformTD>();
@@ -268,9 +267,9 @@ public static class Scenes
 			return marker;
 		}).ToArray();
 		var puzzle = Built<PuzzleGameManager>();
-		puzzle.staticTowerWavesList = Enumerable.Range(0, 3).Select(k => new ListStaticTowers { staticTowers = new[] { PresetTower(puzzle, k, maps.TowersData[k], 2) } }).ToArray();
+		puzzle.staticTowerWavesList = Enumerable.Range(0, 3).Select(k => new ListStaticTowers { staticTowers = new[] { PresetTower(puzzle, k, content.TowersData[k], 2) } }).ToArray();
 		var puzzle2 = Add<PuzzleGameManager2>();
-		puzzle2.waves = Enumerable.Range(0, 3).Select(k => new PuzzleWave { waveParentObject = PresetTower(puzzle2, k, maps.TowersData[k], -2).transform.parent.gameObject }).ToArray();
+		puzzle2.waves = Enumerable.Range(0, 3).Select(k => new PuzzleWave { waveParentObject = PresetTower(puzzle2, k, content.TowersData[k], -2).transform.parent.gameObject }).ToArray();
 		var fence = Child("Fence", puzzle2.waves[1].waveParentObject.transform).AddComponent<ObstaclesPuzzle>();
 		fence.transform.localPosition = new Vector3(5, 0, -2);
 		fence.damage = 4;
@@ -446,6 +445,14 @@ public static class Scenes
 		var part = child.GetComponent(type) ?? child.AddComponent(type);
 		Wire(part, part, depth + 1);
 		return part;
+	}
+
+	static T Part<T>(string name, Component owner) { return (T)Make(typeof(T), name, owner, 0); }
+
+	/// <summary>count parts named name + first, name + (first + 1) and on.</summary>
+	static T[] Parts<T>(string name, int count, Component owner, int first = 0)
+	{
+		return Enumerable.Range(first, count).Select(i => Part<T>(name + i, owner)).ToArray();
 	}
 
 	static UnityEngine.Object Named(UnityEngine.Object o, string name) { o.name = name; return o; }

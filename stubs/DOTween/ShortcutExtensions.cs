@@ -7,49 +7,48 @@ namespace DG.Tweening
 {
 	public static class ShortcutExtensions
 	{
-		static float Lerp(float a, float b, float p) { return a + (b - a) * p; }
 		static Color Alpha(Color c, float a) { c.a = a; return c; }
 
 		public static Tweener DOFade(this Graphic target, float endValue, float duration)
 		{
 			float from = target.color.a;
-			return DOTween.Run(target, duration, p => target.color = Alpha(target.color, Lerp(from, endValue, p)));
+			return DOTween.Run(target, duration, p => target.color = Alpha(target.color, Mathf.Lerp(from, endValue, p)));
 		}
 
 		public static Tweener DOFade(this Material target, float endValue, float duration)
 		{
 			float from = target.color.a;
-			return DOTween.Run(target, duration, p => target.color = Alpha(target.color, Lerp(from, endValue, p)));
+			return DOTween.Run(target, duration, p => target.color = Alpha(target.color, Mathf.Lerp(from, endValue, p)));
 		}
 
 		public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
 		{
 			float from = target.alpha;
-			return DOTween.Run(target, duration, p => target.alpha = Lerp(from, endValue, p));
+			return DOTween.Run(target, duration, p => target.alpha = Mathf.Lerp(from, endValue, p));
 		}
 
 		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
 		{
 			Vector3 from = target.localScale;
-			return DOTween.Run(target, duration, p => target.localScale = from + (endValue - from) * p);
+			return DOTween.Run(target, duration, p => target.localScale = Vector3.Lerp(from, endValue, p));
 		}
 
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
 		{
 			Vector3 from = target.localPosition;
-			return DOTween.Run(target, duration, p => target.localPosition = from + (endValue - from) * p);
+			return DOTween.Run(target, duration, p => target.localPosition = Vector3.Lerp(from, endValue, p));
 		}
 
 		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
 		{
 			float from = target.localPosition.x;
-			return DOTween.Run(target, duration, p => { var v = target.localPosition; v.x = Lerp(from, endValue, p); target.localPosition = v; });
+			return DOTween.Run(target, duration, p => { var v = target.localPosition; v.x = Mathf.Lerp(from, endValue, p); target.localPosition = v; });
 		}
 
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
 		{
 			float from = target.localPosition.y;
-			return DOTween.Run(target, duration, p => { var v = target.localPosition; v.y = Lerp(from, endValue, p); target.localPosition = v; });
+			return DOTween.Run(target, duration, p => { var v = target.localPosition; v.y = Mathf.Lerp(from, endValue, p); target.localPosition = v; });
 		}
 
 		public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
