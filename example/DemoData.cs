@@ -29,6 +29,9 @@ public static class DemoData
 		return maps;
 	}
 
+	/// <summary>The prefab of that name.</summary>
+	public static GameObject Asset(string name) { return assets.transform.Find(name).gameObject; }
+
 	static MapDataBlock Map(string name, string scene, int typeMode, int gold, IEnumerable<CreepMapDataBlock> creeps)
 	{
 		var map = ScriptableObject.CreateInstance<MapDataBlock>();
@@ -53,7 +56,9 @@ public static class DemoData
 		creep.Icon = new Texture2D(1, 1);
 		creep.CreepMapPrefab = Prefab(name);
 		// The unit a wave spawns; the wave timeline shows its icon.
-		creep.CreepMapPrefab.AddComponent<UnitCreep>().iconSprite = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero);
+		var unit = creep.CreepMapPrefab.AddComponent<UnitCreep>();
+		unit.prefabID = id;
+		unit.iconSprite = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), Vector2.zero);
 		creep.CreepMapRendererPrefab = Prefab(name + "Renderer");
 		return creep;
 	}
@@ -76,7 +81,8 @@ public static class DemoData
 			unit.stats.Add(new UnitStat { damageMax = 10 * (id + 1) * (level + 1), range = 3 + level, aoeRadius = 1, costShop = 100 * (level + 1) });
 		tower._UnitTower = unit;
 		// Per level: the first tower is free (the tutorial buys it with no gold); negative is in diamonds.
-		tower.PriceList = new List<int> { 100 * id, 250, -30 };
+		// One entry more than the stats: the older confirm screen shows the next price at the last level.
+		tower.PriceList = new List<int> { 100 * id, 250, -30, 400 };
 		return tower;
 	}
 

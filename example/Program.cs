@@ -36,16 +36,18 @@ public static class Program
 		heard = AudioSource.Played.Count;
 	}
 
-	static int fbSent, analyticsSent;
+	static int fbSent, analyticsSent, popups;
 	static string pending = "";
 
-	/// <summary>Prints the app and analytics events sent since the last call, and the pending notifications when they change.</summary>
+	/// <summary>Prints the app and analytics events sent and the notification popups shown since the last call, and the pending notifications when they change.</summary>
 	static void Sent()
 	{
 		foreach (var e in Facebook.Unity.FB.LoggedEvents.Skip(fbSent)) Console.WriteLine("  fb " + e.name + " " + e.valueToSum + Params(e.parameters));
 		foreach (var e in UnityEngine.Analytics.Analytics.SentEvents.Skip(analyticsSent)) Console.WriteLine("  analytics " + e.Key + Params(e.Value));
 		fbSent = Facebook.Unity.FB.LoggedEvents.Count;
 		analyticsSent = UnityEngine.Analytics.Analytics.SentEvents.Count;
+		foreach (var n in UM_NotificationController.Instance.ShownPopups.Skip(popups)) Console.WriteLine("  notification shown: " + n.title + " " + n.message);
+		popups = UM_NotificationController.Instance.ShownPopups.Count;
 		var now = string.Join(", ", UM_NotificationController.Instance.Scheduled.Select(n => "#" + n.id + " in " + n.seconds + "s: " + n.title));
 		if (now != pending) Console.WriteLine("  notifications pending: " + (pending = now));
 	}

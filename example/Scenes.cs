@@ -35,6 +35,8 @@ public static class Scenes
 		else BuildMap();
 		Tutorials(scene);
 		Activate();
+		// The level's start, the toolkit's part: the wave timeline is laid out once the spawner holds its waves.
+		if (scene != Menu && scene != OldMenu) TimeLineManager.instance.Init();
 	}
 
 	static void BuildPersistent()
@@ -98,11 +100,13 @@ public static class Scenes
 		fonts.LightsFonts = Parts<Material>("Light", 5, fonts);
 	}
 
-	// The creep row prefab, the six lines of the creep panel and the viewer a drag spins the creep in.
+	// The creep row prefab, the six lines of the creep panel and, in the panel that shows a chosen
+	// creep, the viewer a drag spins it in.
 	static void MapInfo(newMapInfo info)
 	{
 		info.CreepDataPrefab = Prefab(typeof(newCreepData), "CreepData", info);
-		Child("CreepViewer", info).AddComponent<DragModel>();
+		info.PanelCreepInfo = Child("PanelCreepInfo", info);
+		Child("CreepViewer", info.PanelCreepInfo.transform).AddComponent<DragModel>();
 		info.MonsteInfoText = Parts<TextMeshProUGUI>("MonsteInfoText", 6, info);
 	}
 
@@ -128,8 +132,8 @@ public static class Scenes
 		gift.Buttons = new[] { "Button X2", "Button OK" }.Select(n => Part<Button>(n, panel).gameObject).ToArray();
 	}
 
-	// The cards sit in the cards panel; the chosen tower's name and level rows (whose status image is
-	// their buy button) in the detail panel.
+	// The cards sit in the cards panel; the chosen tower's name and level rows (whose own image is
+	// their status and buy button) in the detail panel.
 	static void Upgrade(newUpgrade upgrade)
 	{
 		upgrade.CardsPanel = Child("CardsPanel", upgrade);
@@ -139,7 +143,10 @@ public static class Scenes
 		upgrade.DetailNameText = Part<TextMeshProUGUI>("DetailNameText", upgrade.DetailPanel.transform);
 		upgrade.CardPrefab = Prefab(typeof(NewUpgradeData), "Card", upgrade).GetComponent<NewUpgradeData>();
 		upgrade.LevelButtonPrefab = Prefab(typeof(newLevelButtonDetail), "LevelButton", upgrade).GetComponent<newLevelButtonDetail>();
-		upgrade.LevelButtonPrefab.ImageButtonStatus.gameObject.AddComponent<Button>();
+		var row = upgrade.LevelButtonPrefab;
+		UnityEngine.Object.Destroy(row.ImageButtonStatus.gameObject);
+		row.ImageButtonStatus = row.GetComponent<Image>();
+		row.gameObject.AddComponent<Button>();
 	}
 
 	// The shop's five tabs, its scroll view holding the tabs' 19 items (4, 2, 4, 4, 5) in a row, and
@@ -249,14 +256,14 @@ public static class Scenes
 		BuildLevel(cam);
 	}
 
-	// The level's in-game parts: three waves of the demo creeps, two creep paths with their markers,
+	// The level's in-game parts: seven waves of the demo creeps (map 1's tutorial runs to wave 7), two creep paths with their markers,
 	// preset puzzle towers per wave (PuzzleGameManager's lists; PuzzleGameManager2's wave children,
 	// a fence in its second), prefabs for the timeline and the bets, the camera's parts, a planet
 	// behind, the menu trail and the star line.
 	static void BuildLevel(Camera cam)
 	{
 		var units = content.MapsBonusData[0].CreepsPrefabTypes.Select(c => c.CreepMapPrefab).ToArray();
-		Built<TDTK.SpawnManager>().waveList = new[] { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 1 } }
+		Built<TDTK.SpawnManager>().waveList = new[] { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 1 }, new[] { 0 }, new[] { 1 }, new[] { 0 }, new[] { 1 } }
 			.Select(w => new TDTK.Wave { subWaveList = w.Select(i => new TDTK.SubWave { unit = units[i] }).ToList() }).ToList();
 		Add<TDTK.PlatformTD>();
 		Add<PathIndicatorManager>().indicators = new[] { CreepPath("PathA", 0, 0, 10, 0, 10, 10, 30, 10), CreepPath("PathB", 0, -5, 5, -5, 15, -5) }.Select(path =>
@@ -474,22 +481,46 @@ public static class Scenes
 		var parts = tap.Split(new[] { ':' }, 2);
 		if (parts[0] == "wait") { EngineHost.Advance(float.Parse(parts[1], CultureInfo.InvariantCulture)); return; }
 		var args = parts.Length > 1 ? parts[1].Split(',') : new string[0];
-		if (parts[0] == "drag") { Drag(GameObject.Find(args[0]), GameObject.Find(args[1])); EngineHost.Advance(0.5f); return; }
-		if (parts[0] == "swipe") { Swipe(GameObject.Find(args[0]), float.Parse(args[1], CultureInfo.InvariantCulture)); EngineHost.Advance(0.5f); return; }
-		// A click on a 3D object (name or path): pressed and released over its collider.
-		if (parts[0] == "click") { var hit = GameObject.Find(args[0]); hit.SendMessage("OnMouseDown"); hit.SendMessage("OnMouseUp"); EngineHost.Advance(0.5f); return; }
+		// Drags, swipes and clicks reach only active objects (GameObject.Find finds no other).
+		if (parts[0] == "drag") { var from = GameObject.Find(args[0]); var to = GameObject.Find(args[1]); if (from && to) Drag(from, to); EngineHost.Advance(0.5f); return; }
+		if (parts[0] == "swipe") { var view = GameObject.Find(args[0]); if (view) Swipe(view, float.Parse(args[1], CultureInfo.InvariantCulture)); EngineHost.Advance(0.5f); return; }
+		// A click on a 3D object (name or path): pressed and released over its collider, so none while that is off.
+		if (parts[0] == "click")
+		{
+			var hit = GameObject.Find(args[0]);
+			if (hit && (hit.GetComponent<Collider>() || hit.GetComponent<Collider2D>() && hit.GetComponent<Collider2D>().enabled)) { hit.SendMessage("OnMouseDown"); hit.SendMessage("OnMouseUp"); }
+			EngineHost.Advance(0.5f);
+			return;
+		}
 		int dot = parts[0].LastIndexOf('.');
 		var typeName = parts[0].Substring(0, dot);
 		int nth = 0, bracket = typeName.IndexOf('[');
 		if (bracket > 0) { nth = int.Parse(typeName.Substring(bracket + 1).TrimEnd(']')); typeName = typeName.Substring(0, bracket); }
+		if (billingOnly.Contains(typeName + parts[0].Substring(dot))) { Console.WriteLine("  refused: only the billing service's answer reaches this"); return; }
 		var type = game.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).First(x => x.FullName == typeName || x.Name == typeName);
 		var method = type.GetMethods().First(m => m.Name == parts[0].Substring(dot + 1) && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters().Length);
 		var target = method.IsStatic ? null : UnityEngine.Object.FindObjectsOfType(type)[nth];
-		var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
-			: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+		// The event system gives a button that is not interactable no click.
+		if (target is Component c && c.GetComponent<Selectable>() && !c.GetComponent<Selectable>().interactable) { Console.WriteLine("  not interactable"); return; }
+		var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue : Arg(p.ParameterType, args[i])).ToArray();
 		var result = method.Invoke(target, values);
 		if (method.ReturnType != typeof(void)) Console.WriteLine("  = " + (result is UnityEngine.Object o ? o.name : result));
 		EngineHost.Advance(0.5f);
+	}
+
+	// A paid item comes only from the billing service's answer, which the stand-in never gives as
+	// paid (a test's own call may): taps on the way from that answer to a grant are refused.
+	static readonly string[] billingOnly = { "ValvirelPurchase.OnPurchaseSuccess", "ValvirelPurchase.OnPurchaseFailed", "newShop.PurchaseSuccessful",
+		"newShop.PurchaseFailed", "newShop.ActivePack1", "newShop.ActivePack2", "newShop.ActivePack3", "DataController.UnlockAllContent" };
+
+	// A tap's argument: an enum's name, a list of ints ("5" or "5 0"), a unit or other part by its
+	// object's name (prefabs included, for the toolkit's events), or a plain value.
+	static object Arg(Type type, string arg)
+	{
+		if (type.IsEnum) return Enum.Parse(type, arg);
+		if (type == typeof(List<int>)) return arg.Split(' ').Select(int.Parse).ToList();
+		if (typeof(Component).IsAssignableFrom(type)) return UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(o => o.name == arg) ?? DemoData.Asset(arg).GetComponent(type);
+		return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 	}
 
 	// A finger swept sideways by dx over a scroll view: begin drag, drag, end drag.

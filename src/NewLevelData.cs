@@ -1,4 +1,3 @@
-using EVROVIA.TD;
 using UnityEngine;
 
 /// <summary>
@@ -40,12 +39,7 @@ public class NewLevelData : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        if (isComingSoon)
-        {
-            SoundManager.Instance.PlayNormalClick();
-            WarningController.instance.ShowWarning("Coming Soon", "New maps are coming soon.", true);
-        }
-        else if (!isLock)
+        if (!isLock)
         {
             MapSelectController.instance.ClickMap(typeMode, index);
         }

@@ -34,8 +34,9 @@ public class TutorialMapBase : MonoBehaviour
         int id = this.gameObject.GetInstanceID();
         EventManager.ClearListenerByObjID(id);
 
-        // This swaps in an empty handler so later view calls do not reach the destroyed object.
+        // This swaps in empty handlers so later view calls do not reach the destroyed object.
         EventManager.SetGameViewHandler(new EmptyGameViewHandler(), (int)GameMap.Ingame);
+        EventManager.SetGameViewHandlerNew(new EmptyGameViewHandlerNew(), (int)GameMap.Ingame);
     }
 
     void OnGetEventMessage(int messageType)

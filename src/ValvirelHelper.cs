@@ -11,13 +11,14 @@ public class ValvirelHelper
     public static ValvirelHelper instance = new ValvirelHelper();
 
     /// <summary>
-    /// Calls after the first, to this method or to InitSdk, do nothing, because both share
-    /// isInited. Callbacks are wired only when this call creates the ValvirelPurchase object.
+    /// The SDK starts once: InitSdk shares isInited. A later call, from the shop of a reloaded
+    /// menu, only hands the results to its new callbacks.
     /// </summary>
     public void InitSdk2(Action<string> success, Action<string> failed)
     {
         if (isInited)
         {
+            valvirel.InitDelegate3(success, failed);
             return;
         }
         // delayTime is static and read in Start, so setting it here, before the component exists,

@@ -4,8 +4,8 @@ using TMPro;
 using EVROVIA.TD;
 
 /// <summary>
-/// Popup with a title and a text: notices with an OK button, and questions with Yes and No whose
-/// Yes runs the action given with the question.
+/// Popup with a title and a text: notices with an OK button, and the reset question with Yes and
+/// No whose Yes runs the reset.
 /// </summary>
 public class WarningController : MonoBehaviour
 {
@@ -35,17 +35,14 @@ public class WarningController : MonoBehaviour
         Show(title, text, isComingSoon, null);
     }
 
-    /// <summary>
-    /// Yes goes to the Store's gold tab, as the gold button of the top bar does.
-    /// </summary>
     public void ShowWarningGold(int lack)
     {
-        Show("Not Enough Gold", "You need " + lack + "<sprite=4> more.<br>Go to the Store?", false, GoldTabController.instance.GoldButtonClick);
+        Show("Not Enough Gold", "You need " + lack + "<sprite=4> more.", false, null);
     }
 
     public void ShowWarningDiamond(int lack)
     {
-        Show("Not Enough Diamonds", "You need " + lack + " more diamonds.<br>Go to the Store?", false, GoldTabController.instance.DiamondButtonClick);
+        Show("Not Enough Diamonds", "You need " + lack + " more diamonds.", false, null);
     }
 
     public void ShowThankDialog()
@@ -90,8 +87,7 @@ public class WarningController : MonoBehaviour
     }
 
     /// <summary>
-    /// The popup closes before the action runs, so an action may open another screen or popup.
-    /// The Store buttons play their own click sound.
+    /// The popup closes before the action runs.
     /// </summary>
     public void YesButtonClick()
     {

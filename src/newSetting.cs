@@ -27,6 +27,7 @@ public class newSetting : MonoBehaviour
 
 	protected void Start()
 	{
+		InitSound();
 		SettingPanel.SetActive(false);
 	}
 

@@ -30,7 +30,7 @@ public class newUpgrade : MonoBehaviour
 
     public static newUpgrade instance;
     /// <summary>
-    /// Set by the shop before Show; Back then returns to the shop.
+    /// Set by the shop before Show; Back then returns to the shop. Leaving the screen clears it.
     /// </summary>
     public bool isGoFromShop;
 
@@ -68,6 +68,7 @@ public class newUpgrade : MonoBehaviour
     public void Hide()
     {
         UpgradePanel.SetActive(false);
+        isGoFromShop = false;
     }
 
     public void BackButtonClick()
@@ -78,10 +79,10 @@ public class newUpgrade : MonoBehaviour
             ReloadData(false);
             return;
         }
+        bool backToShop = isGoFromShop;
         Hide();
-        if (isGoFromShop)
+        if (backToShop)
         {
-            isGoFromShop = false;
             newShop.instance.Show();
         }
         else if (PreviousScene == DataController.MenuScene.confirm)

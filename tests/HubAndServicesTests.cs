@@ -74,13 +74,11 @@ public class HubAndServicesTests
 	}
 
 	[Fact]
-	public void SaveDataKeepsPrefsAndClearDataEmptiesThem()
+	public void ClearDataEmptiesThePrefs()
 	{
 		Play.Fresh();
 		var services = new GameObject("services").AddComponent<ServicesManager>();
 		PlayerPrefs.SetInt("j4", 5);
-		services.SaveData();
-		Assert.Equal(5, PlayerPrefs.GetInt("j4", -1));
 		services.ClearData();
 		Assert.Equal(-1, PlayerPrefs.GetInt("j4", -1));
 	}

@@ -10,13 +10,10 @@ public class InGameTests
 	static bool TowerAt(float x, float z) { return TowersAt(x, z) > 0; }
 	static GameObject Group(Component manager, int wave) { return manager.transform.Find("Wave" + wave).gameObject; }
 
-	// Nothing in src calls TimeLineManager.Init (the toolkit side does, before the first wave); a wave event without it throws.
-	static void StartLevel() { Play.Fresh("Map1"); TimeLineManager.instance.Init(); }
-
 	[Fact]
 	public void PuzzleWavesBuildEachWavesTowersAndClearTheLast()
 	{
-		StartLevel();
+		Play.Fresh("Map1");
 		EngineHost.Advance(0.2f);
 		Assert.True(TowerAt(2, 2) && TowerAt(2, -2));
 		Assert.False(TowerAt(4, 2) || TowerAt(4, -2));
@@ -36,7 +33,7 @@ public class InGameTests
 	[Fact]
 	public void WavesWithoutClearFlagQueueUntilAClearingWave()
 	{
-		StartLevel();
+		Play.Fresh("Map1");
 		var puzzle = Object.FindObjectOfType<PuzzleGameManager>();
 		puzzle.staticTowerWavesList[1].isClearLastWave = PuzzleGameManager2.instance.waves[1].isClearLastWave = false;
 		ResourceManager.SetRscGold(300);
@@ -152,16 +149,16 @@ public class InGameTests
 	[Fact]
 	public void TimelineHasAnIconPerSubWaveSlidOutAsItsWaveStarts()
 	{
-		StartLevel();
+		Play.Fresh("Map1");
 		var line = TimeLineManager.instance.TimeLine.transform;
 		float[] Xs() { return line.Cast<Transform>().Select(t => t.localPosition.x).ToArray(); }
-		Assert.Equal(new float[] { 0, -30, -80, -110, -160 }, Xs());
+		Assert.Equal(new float[] { 0, -30, -80, -110, -160, -210, -260, -310, -360 }, Xs());
 		TDTK.TDTK.OnNewWave(1);
 		EngineHost.Advance(1.5f);
 		Assert.Equal(50f, Xs()[0], 0);
 		Assert.InRange(line.GetChild(0).GetComponent<Image>().color.a, 0.4f, 0.6f);
 		EngineHost.Advance(1.6f);
-		Assert.Equal(new float[] { 0, -30, -80 }, Xs());
+		Assert.Equal(new float[] { 0, -30, -80, -130, -180, -230, -280 }, Xs());
 		TimeLineManager.instance.OnRestartLevel();
 		EngineHost.Frame();
 		Assert.Equal(0, line.childCount);

@@ -71,8 +71,6 @@ public class MenuMapTests
 		map.BackGroundClick();
 		map.levelIcons[1].OnClick();
 		Assert.False(map.MapInfo.activeSelf);
-		map.levelIcons[Data.MapsFixedDataBlock.MapsData.Count].OnClick();
-		Assert.Equal("Coming Soon", WarningController.instance.TitleText.text);
 
 		map.PlanetClickButton(1);
 		Assert.False(map.PlanetInfo.activeSelf);

@@ -20,9 +20,11 @@ public class PaidItemsTests
 	}
 
 	[Fact]
-	public void SuccessReachesTheShopAndGrantsDoubleGoldOnce()
+	public void SuccessReachesTheShopOfAReloadedMenuAndGrantsDoubleGoldOnce()
 	{
 		Play.Fresh();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.Menu);
+		EngineHost.Advance(1f);
 		ValvirelPurchase.instance.OnPurchaseSuccess("double_gold");
 		Assert.True(DataController.Instance()._UserData.isDoubleGold);
 		Assert.Equal("Thank You", WarningController.instance.TitleText.text);
@@ -44,6 +46,5 @@ public class PaidItemsTests
 		purchase.Pay(7);
 		purchase.OnPurchaseSuccess("8");
 		Assert.Equal(new[] { "failed gem_pack2", "2:7", "1:8" }, results);
-		Assert.Equal("", purchase.getI18nPrice("double_gold"));
 	}
 }

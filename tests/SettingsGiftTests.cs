@@ -24,10 +24,11 @@ public class SettingsGiftTests
 		Assert.False(setting.SettingPanel.activeSelf);
 		EngineHost.ApplicationPause(true);
 
+		// The menu applies the saved volumes as it starts, before Settings opens.
 		Scenes.Start();
+		Assert.Equal(0.3f, EVROVIA.TD.SoundManager.Instance.sources.backgroundMusic.volume);
 		MapSelectController.instance.SettingClickButton();
 		Assert.Equal(0.3f, newSetting.instance.musicVolumeSlider.value);
-		Assert.Equal(0.3f, EVROVIA.TD.SoundManager.Instance.sources.backgroundMusic.volume);
 		Assert.Same(newSetting.instance.VibrateSprites[1], newSetting.instance.VibrateButton.image.sprite);
 
 		// The old menu's options apply the saved volumes as the scene starts.

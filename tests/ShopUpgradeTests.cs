@@ -51,7 +51,7 @@ public class ShopUpgradeTests
 		shop.Show();
 		Assert.Equal("5000<sprite=4>", shop.TowerSlotButtonText.text);
 		shop.TowerSlotButtonClick();
-		Assert.Equal((4, "You need 3000<sprite=4> more.<br>Go to the Store?"), (User.SlotTowerCount, Warning.InfoText.text));
+		Assert.Equal((4, "You need 3000<sprite=4> more."), (User.SlotTowerCount, Warning.InfoText.text));
 
 		Warning.CloseButtonClick();
 		User.GoldCount = 30000;
@@ -70,7 +70,7 @@ public class ShopUpgradeTests
 		shop.SkillButtonClick();
 		shop.GoldButtonClick(2);
 		Assert.Equal((2, 3, 0), (User.DiamondCount, User.SkillCount, User.GoldCount));
-		Assert.Equal("You need 58 more diamonds.<br>Go to the Store?", Warning.InfoText.text);
+		Assert.Equal("You need 58 more diamonds.", Warning.InfoText.text);
 	}
 
 	[Fact]
@@ -85,13 +85,9 @@ public class ShopUpgradeTests
 		shop.BackButtonClick();
 		Assert.True(newConfirm.instance.MapConfirm.activeSelf);
 
-		// A shortfall's Yes opens the gold tab; Back goes to the upgrade screen.
+		// The top bar's gold button opens the gold tab; Back goes to the upgrade screen.
 		newConfirm.instance.UpgradeButtonClick();
-		Tap(Card(0).ButtonClick);
-		Tap(Rows()[0].ButtonBuyClick);
-		Tap(Rows()[1].ButtonBuyClick);
-		Assert.Equal("You need 250<sprite=4> more.<br>Go to the Store?", Warning.InfoText.text);
-		Warning.YesButtonClick();
+		GoldTabController.instance.GoldButtonClick();
 		Assert.False(upgrade.UpgradePanel.activeSelf);
 		Assert.Same(shop.ChosenButtonSprite, shop.Tabs[3].sprite);
 		shop.BackButtonClick();
@@ -105,6 +101,14 @@ public class ShopUpgradeTests
 		upgrade.BackButtonClick();
 		Assert.True(shop.ShopPanel.activeSelf);
 		Assert.False(upgrade.UpgradePanel.activeSelf);
+
+		// Left through the gold button, the legendary card's upgrade screen no longer leads back to the shop.
+		shop.TowerLegendaryButtonClick();
+		GoldTabController.instance.GoldButtonClick();
+		shop.BackButtonClick();
+		MapSelectController.instance.UpgradeClickButton();
+		upgrade.BackButtonClick();
+		Assert.False(shop.ShopPanel.activeSelf);
 	}
 
 	[Fact]
@@ -142,7 +146,7 @@ public class ShopUpgradeTests
 		Assert.Equal("30 Diamonds", Rows()[2].ButtonStatusText.text);
 
 		Tap(Rows()[2].ButtonBuyClick);
-		Assert.Equal("You need 10 more diamonds.<br>Go to the Store?", Warning.InfoText.text);
+		Assert.Equal("You need 10 more diamonds.", Warning.InfoText.text);
 		User.DiamondCount = 40;
 		Assert.True(newUpgrade.instance.IsAvailableUpgrade());
 		Tap(Rows()[2].ButtonBuyClick);

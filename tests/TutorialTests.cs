@@ -152,51 +152,13 @@ public class TutorialTests
 		Assert.False(hands.TowerSlotAccept.activeSelf);
 	}
 
-	static TutHands GameOverAt(TutorialStep step)
-	{
-		var tut = Find<TutorialGameOver>();
-		typeof(TutorialGameOver).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tut, new TutorialData { CurTutStep = (int)step });
-		Call(tut, "StartListeners");
-		Call(tut, "ResumeTutorial");
-		return tut.tutHands;
-	}
-
 	[Fact]
-	public void GameOverTutorialStartsDoneThenFromMapOneLeadsShopUnlockBackAndNext()
+	public void GameOverTutorialStartsFromFreshDataAndEndsAtOnce()
 	{
 		Play.Fresh("Map1");
 		var hands = Find<TutorialGameOver>().tutHands;
-		Post(WIN);
-		Assert.False(hands.Shop.activeSelf);
-		GameOverAt(TutorialStep.Map1);
-		Post(WIN, UI_TOWER_SHOP, UI_GAME_OVER);
-		Assert.True(hands.ShopUnlockTower.activeSelf);
-		Post(TAP_BUY);
-		Assert.True(hands.ShopBack.activeSelf);
-		Post(UI_GAME_OVER);
-		Assert.True(hands.Next.activeSelf);
-		Post(TAP_PLAY_NEXT, WIN);
-		Assert.False(hands.Next.activeSelf);
-		Assert.False(hands.Shop.activeSelf);
-	}
-
-	[Fact]
-	public void GameOverTutorialStopsWhenTheShopIsSkippedAndLeadsTheSecondBuyToWatchAds()
-	{
-		Play.Fresh("Map1");
-		var hands = GameOverAt(TutorialStep.Map1);
-		Post(WIN, TAP_PLAY_NEXT, UI_TOWER_SHOP);
-		Assert.False(hands.Shop.activeSelf);
-		Assert.False(hands.ShopUnlockTower.activeSelf);
-		GameOverAt(TutorialStep.Map2);
-		Post(WIN, UI_TOWER_SHOP, TAP_BUY);
-		Assert.True(hands.ShopWatchAds.activeSelf);
-		Post(UI_GAME_OVER);
-		Assert.False(hands.ShopWatchAds.activeSelf);
-		Post(UI_TOWER_SHOP);
-		Assert.True(hands.ShopWatchAds.activeSelf);
-		Post(TAP_WATCH_ADS);
-		Assert.False(hands.ShopWatchAds.activeSelf);
+		Post(WIN, UI_TOWER_SHOP, UI_GAME_OVER, TAP_BUY, UI_TOWER_SHOP);
+		Assert.All(typeof(TutHands).GetFields(), f => Assert.False(((GameObject)f.GetValue(hands)).activeSelf));
 	}
 
 	[Fact]
@@ -253,38 +215,55 @@ public class TutorialTests
 		Assert.Equal(-1, Saved());
 	}
 
+	static UnitTower Tower(int prefabID) { var t = new GameObject("tower").AddComponent<UnitTower>(); t.prefabID = prefabID; return t; }
+
 	[Fact]
-	public void InGameTipWindowsPauseTheGameAndLeadToTheSecondTower()
+	public void InGameTipWindowsFollowTheToolkitsEventsToTheSecondTower()
 	{
 		Play.Fresh("Map1");
 		EngineHost.Advance(0.5f);
 		var tut = Find<TutorialInGame>();
 		var window = tut.tips.Window;
-		var view = EventManager.GetGViewHandlerNew(0);
 		Assert.True(window.transit.gameObject.activeSelf);
 		Assert.Equal(1, Time.timeScale);
 		window.Close();
-		view.BeginDragBuild(0);
-		view.EndDragBuild(0, false);
 		Assert.True(tut.tips.Tower1.activeSelf);
-		view.NewTowerBuilt(0);
+		TDTK.TDTK.OnTowerConstructing(Tower(0));
 		Assert.True(tut.tips.StartWave.activeSelf);
 		Assert.False(UIHUD.GetInstance().isBlockButtonSpawn);
 		Post(OnStartWave);
-		view.NewGold(5);
+		TDTK.TDTK.OnNewWave(1);
+		TDTK.TDTK.OnRscChanged(new System.Collections.Generic.List<int> { -5 });
+		EngineHost.Frame();
+		Assert.Equal(1, Time.timeScale);
+		TDTK.TDTK.OnRscChanged(new System.Collections.Generic.List<int> { 5 });
 		EngineHost.Frame();
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(tut.tooltipImage.text, window.textContent.text);
 		window.Close();
 		Assert.Equal(1, Time.timeScale);
-		view.NewWave(7);
+		for (int wave = 2; wave <= 6; wave++) TDTK.TDTK.OnNewWave(wave);
 		EngineHost.Frame();
+		Assert.Equal(tut.windowBoss.text, window.textContent.text);
+		window.Close();
+		var creep = new GameObject("creep").AddComponent<UnitCreep>();
+		creep.prefabID = 23;
+		creep.ApplyDamage(creep.HP);
+		EngineHost.Frame();
+		Assert.Equal(tut.windowRed.text, window.textContent.text);
 		window.Close();
 		Assert.True(tut.tips.Tower2.activeSelf);
-		view.NewTowerBuilt(25);
+		TDTK.TDTK.OnTowerConstructing(Tower(25));
 		Assert.False(tut.tips.Tower2.activeSelf);
 		GameControl.GameOver(true);
 		Assert.Equal((int)TutorialMenuStep.DoneMap1, Saved());
+
+		// Once the scene is left, game over no longer reaches this tutorial.
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.OldMap1);
+		EngineHost.Advance(1f);
+		Save(TutorialMenuStep.NoTut);
+		GameControl.GameOver(false);
+		Assert.Equal((int)TutorialMenuStep.NoTut, Saved());
 	}
 
 	[Fact]

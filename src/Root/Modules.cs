@@ -17,11 +17,8 @@ namespace Root
     /// </summary>
     public class PlayerPrefsModule : IDataService
     {
-        private readonly IJsonService jsonService;
-
         public PlayerPrefsModule(IJsonService jsonService)
         {
-            this.jsonService = jsonService;
         }
 
         public void Save()
@@ -35,11 +32,8 @@ namespace Root
     /// </summary>
     public class SecurePlayerPrefsModule : IDataService
     {
-        private readonly IJsonService jsonService;
-
         public SecurePlayerPrefsModule(IJsonService jsonService)
         {
-            this.jsonService = jsonService;
         }
 
         public void Save()
@@ -54,12 +48,10 @@ namespace Root
     /// </summary>
     public class UMInAppPurchaseModule : IInAppPurchaseService
     {
-        private readonly IDataService dataService;
         private bool isConnected;
 
         public UMInAppPurchaseModule(IDataService dataService)
         {
-            this.dataService = dataService;
         }
 
         public void ConnectInit()

@@ -1,5 +1,6 @@
 // Stands in for the TDTK tower-defense toolkit: its static game events, raised by the host.
 using System;
+using System.Collections.Generic;
 
 namespace TDTK
 {
@@ -16,6 +17,8 @@ namespace TDTK
         public static event Action<UnitTower> onTowerSellingE;
         public static event Action<UnitCreep> onCreepDestroyedE;
         public static event Action<UnitCreep> onCreepDestinationE;
+        /// <summary>Each resource's change, gold first.</summary>
+        public static event Action<List<int>> onRscChangedE;
 
         public static void OnGameOver(bool playerWon) { onGameOverE?.Invoke(playerWon); }
         public static void OnLife(int value) { onLifeE?.Invoke(value); }
@@ -28,5 +31,6 @@ namespace TDTK
         public static void OnTowerSelling(UnitTower tower) { onTowerSellingE?.Invoke(tower); }
         public static void OnCreepDestroyed(UnitCreep creep) { onCreepDestroyedE?.Invoke(creep); }
         public static void OnCreepDestination(UnitCreep creep) { onCreepDestinationE?.Invoke(creep); }
+        public static void OnRscChanged(List<int> valueChangedList) { onRscChangedE?.Invoke(valueChangedList); }
     }
 }

@@ -149,6 +149,9 @@ namespace EVROVIA.TD
             TDTK.TDTK.onTowerSellingE += OnTowerSelling;
             TDTK.TDTK.onCreepDestroyedE += OnCreepDestroyed;
             TDTK.TDTK.onNewSubaveE += OnNewWave;
+            // The in-game view hears of new waves and of gold gained, as of game over below.
+            TDTK.TDTK.onNewWaveE += waveID => EventManager.GetGViewHandlerNew(BITags.Location_Game_Screen).NewWave(waveID);
+            TDTK.TDTK.onRscChangedE += changes => { if (changes[0] > 0) EventManager.GetGViewHandlerNew(BITags.Location_Game_Screen).NewGold(changes[0]); };
 
             EventManager.ListenEvent(EventID.Event.Not_Enough_Gold, delegate ()
             {
@@ -191,6 +194,7 @@ namespace EVROVIA.TD
         private void OnCreepDestroyed(UnitCreep creep)
         {
             PlaySfxMonster(creep.deadSfx, creep.transform.position, creep.bonusVolumn + 1.2f);
+            EventManager.GetGViewHandlerNew(BITags.Location_Game_Screen).CreepDead(creep.prefabID);
         }
 
         private void OnTowerUpgrading(UnitTower tower)
@@ -206,6 +210,7 @@ namespace EVROVIA.TD
         private void OnTowerConstructing(UnitTower tower)
         {
             PlaySfxTower(this.soundsFX.towerBuild, tower.transform.position);
+            EventManager.GetGViewHandlerNew(BITags.Location_Game_Screen).NewTowerBuilt(tower.prefabID);
         }
 
         private void OnLostLife(int value)
