@@ -488,7 +488,7 @@ public static class Scenes
 		if (parts[0] == "click")
 		{
 			var hit = GameObject.Find(args[0]);
-			if (hit && (hit.GetComponent<Collider>() || hit.GetComponent<Collider2D>() && hit.GetComponent<Collider2D>().enabled)) { hit.SendMessage("OnMouseDown"); hit.SendMessage("OnMouseUp"); }
+			if (hit && (hit.GetComponent<Collider>() || hit.GetComponent<Collider2D>() is Collider2D flat && flat.enabled)) { hit.SendMessage("OnMouseDown"); hit.SendMessage("OnMouseUp"); }
 			EngineHost.Advance(0.5f);
 			return;
 		}
@@ -501,7 +501,7 @@ public static class Scenes
 		var method = type.GetMethods().First(m => m.Name == parts[0].Substring(dot + 1) && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters().Length);
 		var target = method.IsStatic ? null : UnityEngine.Object.FindObjectsOfType(type)[nth];
 		// The event system gives a button that is not interactable no click.
-		if (target is Component c && c.GetComponent<Selectable>() && !c.GetComponent<Selectable>().interactable) { Console.WriteLine("  not interactable"); return; }
+		if (target is Component c && c.GetComponent<Selectable>() is Selectable button && !button.interactable) { Console.WriteLine("  not interactable"); return; }
 		var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue : Arg(p.ParameterType, args[i])).ToArray();
 		var result = method.Invoke(target, values);
 		if (method.ReturnType != typeof(void)) Console.WriteLine("  = " + (result is UnityEngine.Object o ? o.name : result));
