@@ -12,11 +12,12 @@ static class Play
 {
 	public static string Fresh(string scene = Scenes.Menu)
 	{
-		var folder = Path.Combine(Path.GetTempPath(), "td-tests", Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
 		// A new run of the app: no objects, listeners or once-a-run flags are left over from earlier
 		// tests (destroying an earlier ServicesManager makes Singleton's Instance null for the process).
+		// Their OnDestroy saves go to the earlier save folder, before the new one is set.
 		EngineHost.Reset();
+		var folder = Path.Combine(Path.GetTempPath(), "td-tests", Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
 		typeof(Singleton<ServicesManager>).GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		ValvirelHelper.instance = new ValvirelHelper();
 		EventManager.ClearListeners();
