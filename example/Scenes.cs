@@ -536,6 +536,8 @@ public static class Scenes
 	static void Drag(GameObject from, GameObject to)
 	{
 		var card = from.GetComponentInChildren<UnityEngine.EventSystems.IBeginDragHandler>();
+		// No card there, nothing to drag.
+		if (card == null) return;
 		var e = new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = ((Component)card).gameObject, pointerEnter = to };
 		card.OnBeginDrag(e);
 		foreach (var h in to.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>()) h.OnPointerEnter(e);

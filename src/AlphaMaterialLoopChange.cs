@@ -30,6 +30,7 @@ public class AlphaMaterialLoopChange : MonoBehaviour
 
     private void OnDisable()
     {
-
+        // Kills the loop so that the next enable does not stack a second fade.
+        if (curTween != null) curTween.Kill();
     }
 }

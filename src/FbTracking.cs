@@ -31,6 +31,7 @@ public class FbTracking : MonoBehaviour
         else if (_instance != this)
         {
             Destroy(gameObject);
+            return;
         }
         // Keeps this object across scene loads so the same instance keeps reporting.
         DontDestroyOnLoad(gameObject);

@@ -55,11 +55,13 @@ public class MapConfirmController1 : MonoBehaviour {
         if (MonsterInfoDialog.activeSelf)
         {
             MonsterInfoDialog.SetActive(false);
+            WhenHidePopUp();
         }
 
         if (TowerInfoDialog.activeSelf)
         {
             TowerInfoDialog.SetActive(false);
+            WhenHidePopUp();
         }
 
         // Slots are filled only after the popups are closed, and towers only after slots are

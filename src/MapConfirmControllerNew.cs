@@ -531,8 +531,8 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     void HideModel3D(int index, float delay, float time)
     {
         // Guards against -1, the "nothing centred yet" value, and indices past the models created
-        // so far. An index equal to listModel.Count still passes this check.
-        if (index > listModel.Count || index < 0)
+        // so far.
+        if (index > listModel.Count - 1 || index < 0)
         {
             return;
         }
@@ -757,8 +757,8 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                 if (_dataTowerCell[i].data._UnitTower.prefabID == prefabID1)
                 {
                     towerScroller.JumpToDataIndex(i);
+                    showDataOnIndex(i);
                     currentCenterIndex = i;
-                    showDataOnIndex(currentCenterIndex);
                 }
             }
         }
@@ -1218,6 +1218,12 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         if (dataController._UserData.DiamondCount > diamondUnlock)
         {
             dataController._UserData.DiamondCount -= diamondUnlock;
+            // A locked tower is unlocked by this purchase.
+            if (currentIndex == -1)
+            {
+                dataController.UnlockNewTower(currentChoosePrefabID);
+                currentIndex = dataController._UserData.TowerUnlocked.Count - 1;
+            }
             dataController._UserData.TowerUnlocked[currentIndex].isBoughtFullLevel = true;
         }
         else

@@ -55,7 +55,7 @@ public class NewDropBar : MonoBehaviour, IDropHandler,
     public virtual void CheckCanDrop(PointerEventData eventData)
     {
         NewDragMe d = eventData.pointerDrag.GetComponent<NewDragMe>();
-        if (d != null)
+        if (d != null && !d.IsLock())
         {
             d.parentToReturnTo = ListDrops[0].transform;
             d.CurrentDrop = ListDrops[0];

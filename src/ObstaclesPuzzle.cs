@@ -89,7 +89,6 @@ public class ObstaclesPuzzle : MonoBehaviour
             // so each pair cancels, e.g. +0.25 then -0.25.
             deltaShake = turn == 1 ? MathUtils.Range(0.2f, 0.3f) : deltaShake;
 
-            time += Time.deltaTime;
             tempPos.y += turn * deltaShake;
             turn *= -1;
 

@@ -38,6 +38,8 @@ public class PlaneEffect : MonoBehaviour
 	{
 		TDTK.TDTK.onTowerConstructingE -= TDTK_onTowerConstructedE;
 		TDTK.TDTK.onTowerUpgradingE -= TDTK_onTowerConstructedE;
+		// Disabling stops a running glow before it is done, so the next event may start a new one.
+		_corotine = null;
 	}
 
 	void TDTK_onTowerConstructedE (UnitTower tower)

@@ -19,6 +19,8 @@ public class SelectTowerController : MonoBehaviour
 
     public void Show()
     {
+		// A new opening starts with no tower chosen.
+		_curSelectIndex = -1;
 
 		// Sets every button to unlocked and placed from saved data; buttons whose tower is not
 		// unlocked are set up as locked.

@@ -61,7 +61,7 @@ public class TowerCellView : EnhancedScrollerCellView {
         // IconShop must be a Texture2D; any other texture type gives null here and the width read
         // that follows throws.
         Texture2D tex = Celldata.data.IconShop as Texture2D;
-        Sprite image = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+        image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
         prefabID = Celldata.data._UnitTower.prefabID;
         _isUnlock = isUnlock;
@@ -93,7 +93,8 @@ public class TowerCellView : EnhancedScrollerCellView {
 		this.NewObject.SetActive (false);
 	}
 	public void SetUnlock() {
-		this.NewObject.SetActive (false);
+		_isUnlock = true;
+		this.LockObject.SetActive (false);
 	}
 
 

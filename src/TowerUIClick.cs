@@ -44,7 +44,9 @@ public class TowerUIClick : MonoBehaviour
     public void DeConstruct()
     {
 	    HideHightLight();
-		// The Animator is never switched off after tear-down; the object is destroyed instead.
+		// The Animator is never switched off after tear-down; the object is destroyed instead, so
+		// a pending switch-off from Construct is cancelled.
+		CancelInvoke("DeactiveAnimation");
 		ani.enabled = true;
 	    ani.SetTrigger("Deconstruct");
     }

@@ -28,7 +28,8 @@ public class UnitAnimationNew : MonoBehaviour {
 
 		unit.SetUnitAnimation2(this);
 
-		thisAni.Play(clipMove.name);
+		// Towers have no move clip.
+		if(clipMove!=null) thisAni.Play(clipMove.name);
 	}
 
 	public void PlayMove(float speed){
@@ -56,7 +57,7 @@ public class UnitAnimationNew : MonoBehaviour {
 	void OnEnable(){
 		// OnEnable runs before Start on first enable, so only later re-enables restart the move
 		// clip.
-		if(thisAni==null) return;
+		if(thisAni==null || clipMove==null) return;
 		thisAni.Play(clipMove.name);
 	}
 }

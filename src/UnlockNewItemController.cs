@@ -22,8 +22,8 @@ public class UnlockNewItemController : MonoBehaviour {
         transitUnlockNewItemDialog.TriggerTransition();
         textInfo.text = "abc";
         DataController data = DataController.Instance();
-        // Each matching tower replaces holoObject and textInfo, so the dialog names the last match
-        // and Hide destroys only that hologram.
+        // Each matching tower replaces holoObject (destroying the previous hologram) and textInfo,
+        // so the dialog shows and names the last match.
         for (int i = 0; i < data.CurrentUnlockTowerID.Count; i++)
         {
             Debug.Log(data.CurrentUnlockTowerID[i]);
@@ -31,6 +31,7 @@ public class UnlockNewItemController : MonoBehaviour {
             {
                 if (data.MapsFixedDataBlock.TowersData[j]._UnitTower.prefabID == data.CurrentUnlockTowerID[i])
                 {
+                    Destroy(holoObject);
                     holoObject = Instantiate(data.MapsFixedDataBlock.TowersData[j].PrefabHologram);
                     holoObject.transform.SetParent(ItemPos);
                     holoObject.transform.localPosition = Vector3.zero;

@@ -314,6 +314,8 @@ public class newConfirm : MonoBehaviour
     }
     void ShowDefautlText()
     {
+        // The details give way to the default text, so the next tower tap shows them again.
+        currentTowerData = null;
         DefaultText.gameObject.SetActive(true);
         TowerNameText.gameObject.SetActive(false);
         TowerDetailText.gameObject.SetActive(false);

@@ -56,9 +56,11 @@ public class EffectsTests
 		Assert.NotSame(root, model.sharedMaterial);
 		Near(0.9f, burning.Colors);
 		model.gameObject.SetActive(false);
+		mesh.gameObject.SetActive(false);
 		Assert.Same(root, model.sharedMaterial);
 		EngineHost.Advance(2.4f);
 		Near(0.3f, burning.Colors);
+		Near(0.8f, mesh.sharedMaterial.color.a);
 
 		// The build glow: up to half emission and back in a second, again on an upgrade.
 		var plane = Obj("Plane").AddComponent<MeshRenderer>();
@@ -74,6 +76,12 @@ public class EffectsTests
 		TDTK.TDTK.OnTowerUpgrading(tower);
 		EngineHost.Advance(0.4f);
 		Near(0.4f, plane.sharedMaterial.GetColor("_EmissionColor").a);
+		// Switched off mid-glow and on again, the plane glows anew on the next build.
+		plane.gameObject.SetActive(false);
+		plane.gameObject.SetActive(true);
+		TDTK.TDTK.OnTowerConstructing(tower);
+		EngineHost.Advance(0.2f);
+		Near(0.2f, plane.sharedMaterial.GetColor("_EmissionColor").a);
 	}
 
 	[Fact]
@@ -181,6 +189,21 @@ public class EffectsTests
 		unit.SetActive(false);
 		unit.SetActive(true);
 		Assert.Equal("Move", clips.playing);
+
+		// A tower has no move clip: its Start and re-enable run without an exception.
+		var log = new System.IO.StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(log);
+		var tower = Obj("Tower", null, false);
+		tower.AddComponent<Animation>();
+		tower.AddComponent<UnitTower>();
+		tower.AddComponent<UnitAnimationNew>();
+		tower.SetActive(true);
+		EngineHost.Frame();
+		tower.SetActive(false);
+		tower.SetActive(true);
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]

@@ -84,6 +84,9 @@ public class MenuMapTests
 		Data.UnlockNewTower(1);
 		Data._UserData.TowerUnlocked[0].SlotNumber = -1;
 		OpenConfirm(0, 0, 0);
+		Scenes.Tap("drag:HomeMortar,DropBar");
+		var mortar = GameObject.Find("Mortar(Clone)").GetComponent<NewDragMe>();
+		Assert.Same(mortar.BaseDrop, mortar.CurrentDrop);
 		Scenes.Tap("drag:HomePlasma,DropBar");
 		Assert.Equal(0, Data._UserData.TowerUnlocked[0].SlotNumber);
 		Assert.Equal("TurretSlot0", GameObject.Find("Plasma(Clone)").transform.parent.name);
@@ -128,6 +131,14 @@ public class MenuMapTests
 		Assert.Equal(0, towers[2].SlotNumber);
 		Assert.Equal(1, towers[0].SlotNumber);
 		Assert.Equal("TurretSlot1", GameObject.Find("Mortar(Clone)").transform.parent.name);
+
+		// The same tower tapped again after another info tap shows its details again.
+		var mortar = GameObject.Find("Mortar(Clone)").GetComponent<NewDragMe>();
+		mortar.ButtonClick();
+		newConfirm.instance.SkillsButtonClick();
+		mortar.ButtonClick();
+		Assert.Equal("Mortar", newConfirm.instance.TowerNameText.text);
+		Assert.True(newConfirm.instance.TowerDetailText.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -130,7 +130,7 @@ public class OldMenuTests
 		// which open on the first map never played.
 		data._ListMapDataUnlocked[0].TimePlayed = 1;
 		data._ListMapDataUnlocked.Add(new MapData());
-		data.CurrentUnlockTowerID.Add(2);
+		data.CurrentUnlockTowerID.AddRange(new[] { 1, 2 });
 		SceneManager.LoadScene(Scenes.OldMenu);
 		EngineHost.Advance(1f);
 		maps = Find<MapScrollController>();
@@ -169,6 +169,7 @@ public class OldMenuTests
 	{
 		var data = NewRun();
 		var confirm = OpenConfirm();
+		Assert.All(confirm.towerScroller.GetComponentsInChildren<TowerCellView>(), cell => Assert.NotNull(cell.image.sprite));
 		confirm.ClickRight();
 		Assert.Equal("100", confirm.GoldPrice.text);
 		data._UserData.GoldCount = 99;
@@ -189,6 +190,13 @@ public class OldMenuTests
 		confirm.ButtonSelectClick();
 		Assert.Equal(-1, confirm.ListSlotCell[0].prefabID);
 		Assert.Equal(-1, data._UserData.TowerUnlocked.Single().SlotNumber);
+
+		// Buying every level of the next, locked tower with diamonds unlocks it.
+		confirm.ClickRight();
+		data._UserData.DiamondCount = 10000;
+		confirm.BuyUnlockAllButtonClick();
+		Assert.Equal(1, data._UserData.DiamondCount);
+		Assert.True(data._UserData.TowerUnlocked.Single(t => t.IDPrefab == 2).isBoughtFullLevel);
 
 		var rows = confirm.ListItemsCreeps.GetComponentsInChildren<CreepSlotCellView>();
 		Assert.Equal(14, rows.Length);

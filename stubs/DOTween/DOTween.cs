@@ -97,4 +97,9 @@ namespace DG.Tweening
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.yoyo = loopType == LoopType.Yoyo; return t; }
 		public static T OnComplete<T>(this T t, Action action) where T : Tween { t.onComplete = action; return t; }
 	}
+
+	public static class TweenExtensions
+	{
+		public static void Kill(this Tween t) { t.killed = true; }
+	}
 }
