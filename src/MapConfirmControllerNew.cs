@@ -758,7 +758,6 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                 {
                     towerScroller.JumpToDataIndex(i);
                     showDataOnIndex(i);
-                    currentCenterIndex = i;
                 }
             }
         }
