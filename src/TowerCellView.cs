@@ -47,6 +47,7 @@ public class TowerCellView : EnhancedScrollerCellView {
 
     public float percent;
 
+	private Sprite _sprite;
 	private RectTransform _scrollRect;
 	private RectTransform _cellRect;
 	private float width;
@@ -59,9 +60,10 @@ public class TowerCellView : EnhancedScrollerCellView {
 		this.transform.localEulerAngles = Vector3.zero;
 
         // IconShop must be a Texture2D; any other texture type gives null here and the width read
-        // that follows throws.
+        // that follows throws. The sprite made for the earlier content is destroyed first.
         Texture2D tex = Celldata.data.IconShop as Texture2D;
-        image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+        Destroy(_sprite);
+        image.sprite = _sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
         prefabID = Celldata.data._UnitTower.prefabID;
         _isUnlock = isUnlock;
