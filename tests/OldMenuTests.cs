@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The old menu scene (J16-J19): menu, map carousel and the two confirm screens.</summary>
+/// <summary>The old menu scene: menu, map carousel and the two confirm screens.</summary>
 public class OldMenuTests
 {
 	// A new run of the app (the menu's once-a-run flags cleared) on a new save whose menu tutorial is done.
@@ -33,7 +33,7 @@ public class OldMenuTests
 	}
 
 	[Fact]
-	public void J16_FirstLoadFadesToWhatsNewThenMaps()
+	public void FirstLoadFadesToWhatsNewThenMaps()
 	{
 		NewRun();
 		var menu = Find<MenuController>();
@@ -100,7 +100,7 @@ public class OldMenuTests
 	}
 
 	[Fact]
-	public void J17_CarouselHasACellPerMapPaddedAndPlayOpensConfirmForCentredMap()
+	public void CarouselHasACellPerMapPaddedAndPlayOpensConfirmForCentredMap()
 	{
 		var data = NewRun();
 		Scenes.Tap("UpdatedDialogController.OkButtonClick");
@@ -147,7 +147,7 @@ public class OldMenuTests
 	}
 
 	[Fact]
-	public void J18_PlayRefusedWithEmptySlotsThenFreeTowerPlacedAndMapLoads()
+	public void PlayRefusedWithEmptySlotsThenFreeTowerPlacedAndMapLoads()
 	{
 		var data = NewRun();
 		var confirm = OpenConfirm();
@@ -223,7 +223,7 @@ public class OldMenuTests
 	static int TowerOn(MapConfirmController c, int tile) { var t = c.ListIndicatorTower[tile].CurrentTowerScript; return t == null ? -1 : t.PrefabID; }
 
 	[Fact]
-	public void J19_TowersPlacedMovedAndSwappedOnTilesThenMapLoads()
+	public void TowersPlacedMovedAndSwappedOnTilesThenMapLoads()
 	{
 		var confirm = Confirm3D();
 		Pick(0, 1);
