@@ -8,7 +8,7 @@ public class PlanetParalax : MonoBehaviour
     float relativeSpeed = 2f;		// How fast the background will move relative to the camera
 
     Vector3 _originalPosition;        // Original position of the object when the game started
-    Vector3 _originalPosition1;       // Original position of the camera when the game started
+    Vector3 _originalCameraPosition;  // Original position of the camera when the game started
 
     bool isInit = false;
 
@@ -18,7 +18,7 @@ public class PlanetParalax : MonoBehaviour
         // runs.
         mainCamera = Camera.main.transform;                                 // Get main camera so that we can find its world space location
         _originalPosition = transform.localPosition;                    // Store the place in the game world the object is originally placed
-        _originalPosition1 = mainCamera.position;                           // Store the place in the game world the camera is originally placed
+        _originalCameraPosition = mainCamera.position;                      // Store the place in the game world the camera is originally placed
         isInit = true;
 
     }
@@ -34,6 +34,6 @@ public class PlanetParalax : MonoBehaviour
         // camera moves +1 on x and relativeSpeed is 2, the object moves -2 on x. The world-space
         // delta is applied to the local position.
         if (isInit == true)
-            transform.localPosition = _originalPosition - (mainCamera.position - _originalPosition1) * relativeSpeed; // Position the background according to the distance the camera has moved
+            transform.localPosition = _originalPosition - (mainCamera.position - _originalCameraPosition) * relativeSpeed; // Position the background according to the distance the camera has moved
     }
 }
