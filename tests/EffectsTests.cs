@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Vectrosity;
 using Xunit;
 
-/// <summary>J28 effects built on objects as a scene holds them, run on the stand-in clock; J29 helpers.</summary>
+/// <summary>Effects built on objects as a scene holds them, run on the stand-in clock; helpers.</summary>
 public class EffectsTests
 {
 	static void Near(float want, float got, float within = 0.06f) { Assert.InRange(got, want - within, want + within); }
