@@ -69,14 +69,14 @@ public class LineController : MonoBehaviour
         isCompletePath = false;
         // Linear path over timeRun seconds; isCompletePath stays false until it finishes, then the
         // loop restarts if the object is still active.
-        var abc = trail.transform.DOPath(pathlist, timeRun, PathType.Linear, PathMode.Full3D, 10).OnComplete(() => {
+        var tween = trail.transform.DOPath(pathlist, timeRun, PathType.Linear, PathMode.Full3D, 10).OnComplete(() => {
             isCompletePath = true;
             if (this.gameObject.activeSelf)
             {
                 this.SetMoveEffect();
             }
         });
-        abc.SetEase(Ease.Linear);
+        tween.SetEase(Ease.Linear);
     }
 
     void Reset(bool initial = false)

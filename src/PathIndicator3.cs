@@ -70,9 +70,9 @@ public class PathIndicator3 : MonoBehaviour
         isCompletePath = false;
 
 
-        Tween abc = indicatorT.DOPath(pathlist, GetTime(), PathType.Linear, PathMode.Full3D, 10)
+        Tween tween = indicatorT.DOPath(pathlist, GetTime(), PathType.Linear, PathMode.Full3D, 10)
             .OnComplete(() => {isCompletePath = true; PathIndicatorManager.instance.StartInvoke();});
-        abc.SetEase(Ease.Linear);
+        tween.SetEase(Ease.Linear);
 
     }
 
