@@ -51,9 +51,9 @@ public class TimeLineManager : MonoBehaviour
                     previousPos = new Vector3(previousPos.x - distanceXpersubObj, previousPos.y, previousPos.z);
                 }
                 SubWave subWave = wave.subWaveList[j];
-                UnitCreep previousUnit = subWave.unit.GetComponent<UnitCreep>();
+                UnitCreep creep = subWave.unit.GetComponent<UnitCreep>();
                
-                GameObject timeObject = this.CloneTineLineObject(previousUnit.name, TimeLine.transform, previousPos, previousUnit);
+                GameObject timeObject = this.CloneTineLineObject(creep.name, TimeLine.transform, previousPos, creep);
                 count++;
                 
                
@@ -107,13 +107,13 @@ public class TimeLineManager : MonoBehaviour
         for (int i = 0; i < timelineDic[waveID - 1].Count; i++)
         {
            
-            Vector3 previousPosObject = timelineDic[waveID - 1][i].transform.localPosition + new Vector3(100,0,0);
+            Vector3 targetPos = timelineDic[waveID - 1][i].transform.localPosition + new Vector3(100,0,0);
             // Copy the icon into a local so the callback destroys this icon. A lambda that read
             // timelineDic[...][i] would see the loop's last value of i.
-            GameObject abc = timelineDic[waveID - 1][i];
-            timelineDic[waveID - 1][i].transform.DOLocalMove(previousPosObject, timeMove).OnComplete(()=> 
+            GameObject icon = timelineDic[waveID - 1][i];
+            timelineDic[waveID - 1][i].transform.DOLocalMove(targetPos, timeMove).OnComplete(()=> 
             {
-                Destroy(abc);
+                Destroy(icon);
             }
 
 
