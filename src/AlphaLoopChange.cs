@@ -20,24 +20,24 @@ public class AlphaLoopChange : MonoBehaviour
 
     private void OnEnable()
     {
-        Graphic temp = GetGraphic();
-        if (temp != null)
+        Graphic targetGraphic = GetGraphic();
+        if (targetGraphic != null)
         {
             // Alpha is reset to 0 on every enable, so each yoyo loop runs 0 to 1 to 0 over
             // duration each way.
-            temp.color = new Color(temp.color.r, temp.color.g, temp.color.b, 0);
+            targetGraphic.color = new Color(targetGraphic.color.r, targetGraphic.color.g, targetGraphic.color.b, 0);
 
-            temp.DOFade(1f, duration).SetEase(animCurve).SetLoops(-1, LoopType.Yoyo);
+            targetGraphic.DOFade(1f, duration).SetEase(animCurve).SetLoops(-1, LoopType.Yoyo);
         }
     }
 
     private void OnDisable()
     {
-        Graphic temp = GetGraphic();
-        if (temp != null)
+        Graphic targetGraphic = GetGraphic();
+        if (targetGraphic != null)
         {
             // Kills the loop so that the next enable does not stack a second fade.
-            temp.DOKill();
+            targetGraphic.DOKill();
         }
     }
 }

@@ -19,12 +19,12 @@ public class AlphaMaterialLoopChange : MonoBehaviour
 
     private void OnEnable()
     {
-        Material temp = GetMaterial();
-        if (temp != null)
+        Material targetMaterial = GetMaterial();
+        if (targetMaterial != null)
         {
             // Unlike AlphaLoopChange, this fades from the current alpha to 1 and back, and it
             // loops forever.
-            curTween = temp.DOFade(1f, duration).SetEase(animCurve).SetLoops(-1, LoopType.Yoyo);
+            curTween = targetMaterial.DOFade(1f, duration).SetEase(animCurve).SetLoops(-1, LoopType.Yoyo);
         }
     }
 
