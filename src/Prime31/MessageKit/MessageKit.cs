@@ -108,9 +108,9 @@ namespace Prime31.MessageKit
             // case 1: at least one observer
             StringBuilder logBuilder = new StringBuilder();
             logBuilder.AppendLine("MessageType: " + messageType + " has " + _messageTable[messageType].Count + " Observers");
-            foreach (var handlerList in _messageTable[messageType].Values)
+            foreach (var handler in _messageTable[messageType].Values)
             {
-                logBuilder.AppendLine("Target: " + handlerList.Target + "\t Method: " + handlerList.Method);
+                logBuilder.AppendLine("Target: " + handler.Target + "\t Method: " + handler.Method);
             }
 
             Debug.Log(logBuilder.ToString());
