@@ -142,14 +142,14 @@ public class PrintHelper
     }
 
     /// <summary>
-    /// Copies obj1's sprite onto obj. Both objects must carry an Image.
+    /// Copies sourceObj's sprite onto targetObj. Both objects must carry an Image.
     /// </summary>
-    public void ReplaceImage(GameObject obj, GameObject obj1)
+    public void ReplaceImage(GameObject targetObj, GameObject sourceObj)
     {
-        if (obj != null && obj1 != null)
+        if (targetObj != null && sourceObj != null)
         {
-            Image target = obj.GetComponent<Image>();
-            Image source = obj1.GetComponent<Image>();
+            Image target = targetObj.GetComponent<Image>();
+            Image source = sourceObj.GetComponent<Image>();
             if (target != null && source != null)
             {
                 target.sprite = source.sprite;
