@@ -49,8 +49,7 @@ public class PathIndicatorManager : MonoBehaviour
         {
             // Delays start so all markers end with the slowest. Times of 5 and 8 seconds give
             // delays of 3 and 0, and both finish at 8 seconds.
-            float tmpTime = maxTime - indicators[i].GetTime();
-            indicators[i].SetMove(tmpTime);
+            indicators[i].SetMove(maxTime - indicators[i].GetTime());
         }
     }
 }
