@@ -65,8 +65,7 @@ public class PlaneEffect : MonoBehaviour
 		while(currentTime > 0)
 		{
 			// The lerp factor rises from 0 toward 1 as currentTime counts down.
-			Color colorTemp = Color.Lerp(colorValues[0],colorValues[1],1 - (currentTime/(time/2f)));
-			mat.SetColor(propertyName,colorTemp);
+			mat.SetColor(propertyName,Color.Lerp(colorValues[0],colorValues[1],1 - (currentTime/(time/2f))));
 			currentTime -= Time.deltaTime;
 			yield return null;
 		}
@@ -75,8 +74,7 @@ public class PlaneEffect : MonoBehaviour
 		currentTime = time/2f;
 		while(currentTime > 0)
 		{
-			Color colorTemp = Color.Lerp(colorValues[1],colorValues[0],1 - (currentTime/(time/2f)));
-			mat.SetColor(propertyName,colorTemp);
+			mat.SetColor(propertyName,Color.Lerp(colorValues[1],colorValues[0],1 - (currentTime/(time/2f))));
 			currentTime -= Time.deltaTime;
 			yield return null;
 		}
