@@ -51,8 +51,7 @@ public class PuzzleGameManager2 : MonoBehaviour
 	{
 		if(instance != null)
         {
-            BuildManager buildManager = BuildManager.GetInstance();
-            buildManager.UnBuildAllCurrentFreeBuildTowers();
+            BuildManager.GetInstance().UnBuildAllCurrentFreeBuildTowers();
 
             instance.Init();
         }
@@ -114,8 +113,7 @@ public class PuzzleGameManager2 : MonoBehaviour
 
                 listWavesWaitClear.Add(waves[lastWaveIndex]);
 
-                BuildManager buildManager = BuildManager.GetInstance();
-                buildManager.UnbuilAllCurrentTowers();
+                BuildManager.GetInstance().UnbuilAllCurrentTowers();
 
                 for (int i = 0; i < listWavesWaitClear.Count; i++)
                     HideWave(listWavesWaitClear[i].waveParentObject);
