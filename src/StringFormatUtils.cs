@@ -31,8 +31,7 @@ public class StringFormatUtils
         {
             //这里我们选择开销比较大的string.Format一次，生成一次后cache起来，
             //使用string.Format可以忽略由于溢出带来的扩展问题
-            var str = string.Format(_format00, number);
-            dictNumbers00[number] = str;
+            dictNumbers00[number] = string.Format(_format00, number);
         }
         return dictNumbers00[number];
     }
@@ -45,8 +44,7 @@ public class StringFormatUtils
 
         if (!dictNumbers0.ContainsKey(number))
         {
-            var str = string.Format(_format0, number);
-            dictNumbers0[number] = str;
+            dictNumbers0[number] = string.Format(_format0, number);
         }
         return dictNumbers0[number];
     }
