@@ -28,7 +28,7 @@ public class DropEffect : MonoBehaviour
     {
         Debug.Log("Complete");
         // The construct smoke uses the prefab's own rotation, not this object's.
-        var effect = ObjectPoolManager.Spawn(ParticleSmokeConstruct, transform.position, ParticleSmokeConstruct.transform.rotation, -1f);
+        ObjectPoolManager.Spawn(ParticleSmokeConstruct, transform.position, ParticleSmokeConstruct.transform.rotation, -1f);
         Construct();
     }
 
