@@ -11,8 +11,7 @@ public class CreepRun : MonoBehaviour
         ani = GetComponent<Animator>();
 
 		// A random 0 to 3 second delay so creeps sharing this script start running out of step.
-		float time = Random.value*3;
-		Invoke("Run", time);
+		Invoke("Run", Random.value*3);
     }
 
 	void Run(){
