@@ -61,8 +61,7 @@ public class PrintHelper
 
     public void ReplaceTextBuyToGet(string name)
     {
-        GameObject target = GameObject.Find(name);
-        ReplaceTextBuyToGetByObj(target);
+        ReplaceTextBuyToGetByObj(GameObject.Find(name));
     }
 
     public void ReplaceTextBuyToGetByObj(GameObject obj)
@@ -93,8 +92,7 @@ public class PrintHelper
 
     public void HideButtonImage(string name)
     {
-        GameObject target = GameObject.Find(name);
-        HideButtonImageObj(target);
+        HideButtonImageObj(GameObject.Find(name));
     }
 
     public void HideButtonImageObj(GameObject obj)
@@ -112,9 +110,8 @@ public class PrintHelper
 
     public void changeText(string name, string text)
     {
-        GameObject target = GameObject.Find(name);
         // Targets only TextMeshProUGUI. Legacy Text needs changeTextOrigin.
-        changeTextSmall(target, text);
+        changeTextSmall(GameObject.Find(name), text);
     }
 
     public void changeTextOrigin(GameObject obj, string text)
@@ -183,8 +180,7 @@ public class PrintHelper
 
     public void AddPriceText(string objName, string text)
     {
-        GameObject target = GameObject.Find(objName);
-        AddPriceText(target, text);
+        AddPriceText(GameObject.Find(objName), text);
     }
 
     public void AddPriceText(GameObject obj, string text)
