@@ -24,9 +24,7 @@ public class UnitAnimationNew : MonoBehaviour {
 	void Start(){
 		thisAni = this.GetComponent<Animation>();
 
-		Unit unit = this.gameObject.GetComponent<Unit>();
-
-		unit.SetUnitAnimation2(this);
+		this.gameObject.GetComponent<Unit>().SetUnitAnimation2(this);
 
 		// Towers have no move clip.
 		if(clipMove!=null) thisAni.Play(clipMove.name);
