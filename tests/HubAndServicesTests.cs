@@ -78,8 +78,8 @@ public class HubAndServicesTests
 	{
 		Play.Fresh();
 		var services = new GameObject("services").AddComponent<ServicesManager>();
-		PlayerPrefs.SetInt("j4", 5);
+		PlayerPrefs.SetInt("SomeKey", 5);
 		services.ClearData();
-		Assert.Equal(-1, PlayerPrefs.GetInt("j4", -1));
+		Assert.Equal(-1, PlayerPrefs.GetInt("SomeKey", -1));
 	}
 }
