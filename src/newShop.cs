@@ -635,18 +635,18 @@ public class newShop : MonoBehaviour
         TogglePackInfo(ImagePacks[index], InfoPacks[index]);
     }
 
-    private void TogglePackInfo(GameObject obj1, GameObject obj2){
-        SoundManager.Instance.PlayToggle(!obj1.activeSelf);
+    private void TogglePackInfo(GameObject image, GameObject info){
+        SoundManager.Instance.PlayToggle(!image.activeSelf);
 
-        if(obj1.activeSelf == true)
+        if(image.activeSelf == true)
         {
-            obj1.SetActive(false);
-            obj2.SetActive(true);
+            image.SetActive(false);
+            info.SetActive(true);
         }
         else
         {
-            obj1.SetActive(true);
-            obj2.SetActive(false);
+            image.SetActive(true);
+            info.SetActive(false);
         }
     }
 }
