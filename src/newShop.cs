@@ -68,8 +68,8 @@ public class newShop : MonoBehaviour
     public GameObject[] ImagePacks;
     public GameObject[] InfoPacks;
 
-    string sprite0 = "<sprite=4>";
-    private string maxSlot = "MAXIMUM SLOT";
+    string goldIcon = "<sprite=4>";
+    private string maxSlotText = "MAXIMUM SLOT";
 
     protected void Start()
     {
@@ -250,7 +250,7 @@ public class newShop : MonoBehaviour
             
             TowerSlotButton.interactable = false;
             
-            TowerSlotButtonText.text = this.maxSlot;
+            TowerSlotButtonText.text = maxSlotText;
         }
         else
         {
@@ -258,7 +258,7 @@ public class newShop : MonoBehaviour
             
             int priceForTowerSlot = getPriceForTowerSlot();
 
-            TowerSlotButtonText.text = priceForTowerSlot.ToString() + sprite0;   
+            TowerSlotButtonText.text = priceForTowerSlot.ToString() + goldIcon;   
         }
 
         TowerSlotOwnedText.text = owned + _DataController._UserData.SlotTowerCount.ToString();
