@@ -256,9 +256,7 @@ public class newShop : MonoBehaviour
         {
             TowerSlotButton.interactable = true;
             
-            int priceForTowerSlot = getPriceForTowerSlot();
-
-            TowerSlotButtonText.text = priceForTowerSlot.ToString() + goldIcon;   
+            TowerSlotButtonText.text = getPriceForTowerSlot().ToString() + goldIcon;   
         }
 
         TowerSlotOwnedText.text = owned + _DataController._UserData.SlotTowerCount.ToString();
@@ -513,8 +511,7 @@ public class newShop : MonoBehaviour
         if(_DataController._UserData.DiamondCount >= diamondPrice)
         {
             _DataController._UserData.DiamondCount -= diamondPrice;
-            int goldOriginal = getGoldForGoldPack(index);
-            _DataController._UserData.GoldCount += goldOriginal;
+            _DataController._UserData.GoldCount += getGoldForGoldPack(index);
             GoldTabController.instance.UpdateResource();
         }
         else
