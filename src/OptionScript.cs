@@ -40,8 +40,7 @@ public class OptionScript : MonoBehaviour
 		soundEffectsVolumeSlider.value = PlayerPrefs.GetFloat(PPKeyOptionSoundVol, soundEffectsVolumeSlider.maxValue);
 		transform.localPosition = Vector3.zero;
 		mainTransition.TriggerTransition();
-		var s = EventManager.GetViewHandler(0);
-		s.Setting();
+		EventManager.GetViewHandler(ViewType.GameMenu).Setting();
 	}
 
 	public void Close()
