@@ -199,8 +199,7 @@ public class dailyGiftController : MonoBehaviour
 		{
 			timespan = targetTime - System.DateTime.Now;
 
-			var str = string.Format("{0:D2}:{1:D2}:{2:D2}", timespan.Hours, timespan.Minutes, timespan.Seconds);
-			textPro.text = str;
+			textPro.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timespan.Hours, timespan.Minutes, timespan.Seconds);
 			yield return wait;
 		}
 		AvailableGift();
