@@ -103,7 +103,7 @@ public class FbTracking : MonoBehaviour
         parameters["skill_name"] = nameSkill;
         parameters["map_name"] = mapName;
         // timeInMap becomes the event's value to sum, and the names go in as parameters.
-        FB.LogAppEvent("skill_event_time_in_map",(float)timeInMap,parameters);
+        FB.LogAppEvent("skill_event_time_in_map",timeInMap,parameters);
     }
 
     public void LogCompletedMapEvent(string mapName, string endStatus, int hpBase, float timeCompleted, int numberTimePlayed)
@@ -115,9 +115,9 @@ public class FbTracking : MonoBehaviour
         parameters["map_name"] = mapName;
         parameters["end_status"] = endStatus;
         // All three events share the same parameters and each carries one number as its value.
-        FB.LogAppEvent("completed_event_hp_base",(float)hpBase,parameters);
-        FB.LogAppEvent("completed_event_time_completed", (float)timeCompleted, parameters);
-        FB.LogAppEvent("completed_event_number_of_time_completed", (float)numberTimePlayed, parameters);
+        FB.LogAppEvent("completed_event_hp_base",hpBase,parameters);
+        FB.LogAppEvent("completed_event_time_completed", timeCompleted, parameters);
+        FB.LogAppEvent("completed_event_number_of_time_completed", numberTimePlayed, parameters);
     }
 
     public void LogPlayMapEvent(int IDMap, string mapName, int timePlayed)
@@ -128,7 +128,7 @@ public class FbTracking : MonoBehaviour
         var parameters = new Dictionary<string, object>();
         parameters["map_name"] = mapName;
         parameters["id_map"] = IDMap;
-        FB.LogAppEvent("begin_map_event_number_of_time",(float)timePlayed, parameters);
+        FB.LogAppEvent("begin_map_event_number_of_time",timePlayed, parameters);
     }
 
     public void LogUnlockTowerEvent(string TowerName, int level, string currentMap, float currentGold)
@@ -140,7 +140,7 @@ public class FbTracking : MonoBehaviour
         parameters["tower_name"] = TowerName;
         parameters["tower_level"] = level;
         parameters["map_name"] = currentMap;
-        FB.LogAppEvent("unlock_tower_event_current_gold",(float)currentGold,parameters);
+        FB.LogAppEvent("unlock_tower_event_current_gold",currentGold,parameters);
     }
 
     public void LogWatchAdsEvent()
