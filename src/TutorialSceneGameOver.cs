@@ -10,7 +10,7 @@ public class TutorialGameOver : MonoBehaviour
 {
     public TutHands tutHands;
 
-    protected int currentWaitingMessageType = -1;
+    protected int currentWaitingMessageType = TDMessageType.NULL_TYPE;
     protected System.Action onTrueEvent;
     protected System.Action<int> onFalseEvent;
     private bool isRunTutorial;
@@ -46,7 +46,7 @@ public class TutorialGameOver : MonoBehaviour
             case TutorialStep.Map1:
             case TutorialStep.ShopTower1:
                 // 6 is TDMessageType.WIN, so the shop hint appears only after a won game.
-                currentWaitingMessageType = 6;
+                currentWaitingMessageType = TDMessageType.WIN;
                 onTrueEvent = () =>
                 {
                     StartCoroutine(IEShowTutShopTower1());
@@ -55,7 +55,7 @@ public class TutorialGameOver : MonoBehaviour
                 break;
             case TutorialStep.Map2:
             case TutorialStep.ShopTower2:
-                currentWaitingMessageType = 6;
+                currentWaitingMessageType = TDMessageType.WIN;
                 onTrueEvent = () =>
                 {
                     StartCoroutine(IEShowTutShopTower2());
@@ -64,7 +64,7 @@ public class TutorialGameOver : MonoBehaviour
                 break;
             case TutorialStep.ShopWatchAds:
                 // 24 is TDMessageType.UI_TOWER_SHOP, so this step waits for the shop screen.
-                currentWaitingMessageType = 24;
+                currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
                 onTrueEvent = () =>
                 {
                     StartCoroutine(IEShowTutShopWatchAds());
@@ -134,7 +134,7 @@ public class TutorialGameOver : MonoBehaviour
     protected void StopCheckingEvents()
     {
         // stop receiving event
-        currentWaitingMessageType = -1;
+        currentWaitingMessageType = TDMessageType.NULL_TYPE;
         onTrueEvent = null;
         onFalseEvent = null;
         isRunTutorial = false;
