@@ -13,7 +13,7 @@ public class TutorialMenu : MonoBehaviour {
 	/// <summary>
 	/// -1 matches no listened id, so while it holds no true handler fires.
 	/// </summary>
-	protected int currentWaitingMessageType = -1;
+	protected int currentWaitingMessageType = TDMessageType.NULL_TYPE;
 	private bool isRunTutorial;
 	public TutorialStep startTutStep = TutorialStep.Map1;
 	private TutorialData data;
@@ -44,14 +44,14 @@ public class TutorialMenu : MonoBehaviour {
 			break;
 
 		case TutorialStep.Map1:
-			currentWaitingMessageType = 20;
+			currentWaitingMessageType = TDMessageType.UI_CHOOSE_MAP;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutTapMap());
 			};
 			break;
 
 		case TutorialStep.ShopTower1:
-			currentWaitingMessageType = 21;
+			currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutShopTower1());
 			};
@@ -59,7 +59,7 @@ public class TutorialMenu : MonoBehaviour {
 			break;
 
 		case TutorialStep.NewTowerSlot:
-			currentWaitingMessageType = 21;
+			currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutTowerSlot());
 			};
@@ -71,7 +71,7 @@ public class TutorialMenu : MonoBehaviour {
 			break;
 
 		case TutorialStep.ShopTower2:
-			currentWaitingMessageType = 21;
+			currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutShopTower2());
 			};
@@ -79,7 +79,7 @@ public class TutorialMenu : MonoBehaviour {
 			break;
 
 		case TutorialStep.ShopWatchAds:
-			currentWaitingMessageType = 24;
+			currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutShopWatchAds());
 			};
@@ -95,21 +95,21 @@ public class TutorialMenu : MonoBehaviour {
 	protected void StartListeners(){
 		// Every listener is registered with object id 0, so these cannot be cleared per object by
 		// id.
-		EventManager.ListenEvent (20, () => {OnGetEventMessage(20);}, 0);
-		EventManager.ListenEvent (22, () => {OnGetEventMessage(22);}, 0);
-		EventManager.ListenEvent (21, () => {OnGetEventMessage(21);}, 0);
-		EventManager.ListenEvent (25, () => {OnGetEventMessage(25);}, 0);
-		EventManager.ListenEvent (26, () => {OnGetEventMessage(26);}, 0);
-		EventManager.ListenEvent (24, () => {OnGetEventMessage(24);}, 0);
-		EventManager.ListenEvent (23, () => {OnGetEventMessage(23);}, 0);
-		EventManager.ListenEvent (12, () => {OnGetEventMessage(12);}, 0);
-		EventManager.ListenEvent (2, () => {OnGetEventMessage(2);}, 0);
-		EventManager.ListenEvent (10, () => {OnGetEventMessage(10);}, 0);
-		EventManager.ListenEvent (13, () => {OnGetEventMessage(13);}, 0);
-		EventManager.ListenEvent (15, () => {OnGetEventMessage(15);}, 0);
-		EventManager.ListenEvent (400, () => {OnGetEventMessage(400);}, 0);
-		EventManager.ListenEvent (410, () => {OnGetEventMessage(410);}, 0);
-		EventManager.ListenEvent (411, () => {OnGetEventMessage(411);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_CHOOSE_MAP, () => {OnGetEventMessage(TDMessageType.UI_CHOOSE_MAP);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_MONSTER_INFO, () => {OnGetEventMessage(TDMessageType.UI_MONSTER_INFO);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_PRE_GAME, () => {OnGetEventMessage(TDMessageType.UI_PRE_GAME);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_IN_GAME, () => {OnGetEventMessage(TDMessageType.UI_IN_GAME);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_GAME_OVER, () => {OnGetEventMessage(TDMessageType.UI_GAME_OVER);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_TOWER_SHOP, () => {OnGetEventMessage(TDMessageType.UI_TOWER_SHOP);}, 0);
+		EventManager.ListenEvent (TDMessageType.UI_TOWER_SLOT, () => {OnGetEventMessage(TDMessageType.UI_TOWER_SLOT);}, 0);
+		EventManager.ListenEvent (TDMessageType.TAP_BUY, () => {OnGetEventMessage(TDMessageType.TAP_BUY);}, 0);
+		EventManager.ListenEvent (TDMessageType.TAP_TOWER, () => {OnGetEventMessage(TDMessageType.TAP_TOWER);}, 0);
+		EventManager.ListenEvent (TDMessageType.TAP_OK, () => {OnGetEventMessage(TDMessageType.TAP_OK);}, 0);
+		EventManager.ListenEvent (TDMessageType.TAP_WATCH_ADS, () => {OnGetEventMessage(TDMessageType.TAP_WATCH_ADS);}, 0);
+		EventManager.ListenEvent (TDMessageType.TAP_PLAY_START, () => {OnGetEventMessage(TDMessageType.TAP_PLAY_START);}, 0);
+		EventManager.ListenEvent (TDMessageType.VIEW_MAP_1, () => {OnGetEventMessage(TDMessageType.VIEW_MAP_1);}, 0);
+		EventManager.ListenEvent (TDMessageType.VIEW_TOWER_1, () => {OnGetEventMessage(TDMessageType.VIEW_TOWER_1);}, 0);
+		EventManager.ListenEvent (TDMessageType.CHANGE_VIEW_TOWER, () => {OnGetEventMessage(TDMessageType.CHANGE_VIEW_TOWER);}, 0);
 
 		// Set after the listeners so no message is handled before the first wait is armed in
 		// Start.
@@ -134,7 +134,7 @@ public class TutorialMenu : MonoBehaviour {
 	protected void StopCheckingEvents(){
 		// Resetting to -1 and nulling both handlers makes later messages no-ops even if
 		// isRunTutorial were set again.
-		currentWaitingMessageType = -1;
+		currentWaitingMessageType = TDMessageType.NULL_TYPE;
 
 		onTrueEvent = null;
 		onFalseEvent = null;
@@ -246,18 +246,18 @@ public class TutorialMenu : MonoBehaviour {
 		tutHands.ChooseMap.SetActive (true);
 		// Step waits for 21; the id 401 in the false branch is never registered in StartListeners,
 		// so that branch is reached only if something else calls OnGetEventMessage.
-		currentWaitingMessageType = 21;
+		currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 		onTrueEvent = () => {
 			tutHands.ChooseMap.SetActive(false);
 			StartCoroutine(IEShowTutTapMonster());
 		};
 		onFalseEvent = (messageType) => {
-			if(messageType == 401){
+			if(messageType == TDMessageType.CHANGE_VIEW_MAP){
 				tutHands.ChooseMap.SetActive(false);
 				// Overrides the wait set by the just-started coroutine only until that coroutine
 				// runs; StartCoroutine runs the body up to its first yield at once, so the
 				// coroutine's own 21 is then replaced by 400.
-				currentWaitingMessageType = 400; // need reset because on true has changed this value
+				currentWaitingMessageType = TDMessageType.VIEW_MAP_1; // need reset because on true has changed this value
 				StartCoroutine(IEShowTutTapMap());
 			}
 		};
@@ -270,20 +270,20 @@ public class TutorialMenu : MonoBehaviour {
 		tutHands.UnlockTower.SetActive (true);
 		// 50 is not registered in StartListeners, so the true handler here never runs from an
 		// event.
-		currentWaitingMessageType = 50;
+		currentWaitingMessageType = TDMessageType.UNLOCK_TOWER;
 		onTrueEvent = () => {
 			tutHands.UnlockTower.SetActive(false);
 			StartCoroutine(IEShowTutTapMonster());
 		};
 		onFalseEvent = (messageType) => {
-			if(messageType == 411){
+			if(messageType == TDMessageType.CHANGE_VIEW_TOWER){
 				tutHands.UnlockTower.SetActive(false);
-				currentWaitingMessageType = 410; // need reset because on true has changed this value
+				currentWaitingMessageType = TDMessageType.VIEW_TOWER_1; // need reset because on true has changed this value
 				StartCoroutine(IEShowTutTapMap());
-			}else if(messageType == 25){
+			}else if(messageType == TDMessageType.UI_IN_GAME){
 				tutHands.UnlockTower.SetActive(false);
 				RunInGameTutorial();
-			}else if(messageType == 20){
+			}else if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				tutHands.UnlockTower.SetActive(false);
 				StartCoroutine(IEShowTutTapMap());
 			}
@@ -298,16 +298,16 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Tap an alien demon to learn about it");
 		ShowTutTapMonster();
 
-		currentWaitingMessageType = 22;
+		currentWaitingMessageType = TDMessageType.UI_MONSTER_INFO;
 		onTrueEvent = delegate {
 			HideTutTapMonster();
 			StartCoroutine(IEShowTutTapPlayStartGame());
 		};
 		onFalseEvent = delegate(int messageType) {
-			if(messageType == 25){
+			if(messageType == TDMessageType.UI_IN_GAME){
 				HideTutTapMonster();
 				RunInGameTutorial();
-			}else if(messageType == 20){
+			}else if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				HideTutTapMonster();
 				StartCoroutine(IEShowTutTapMap());
 			}
@@ -319,13 +319,13 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Tap button PLAY to start");
 		ShowTutTapPlayStartGame ();
 
-		currentWaitingMessageType = 15;
+		currentWaitingMessageType = TDMessageType.TAP_PLAY_START;
 		onTrueEvent = () => {
 			HideTutTapPlayStartGame();
 			RunInGameTutorial();
 		};
 		onFalseEvent = (messageType) => {
-			if(messageType == 20){
+			if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				HideTutTapPlayStartGame();
 				StartCoroutine(IEShowTutTapMap());
 			}
@@ -340,16 +340,16 @@ public class TutorialMenu : MonoBehaviour {
 
 		// From here a 20 does not restart the step at once: it waits for 21 and then reshows the
 		// shop hand.
-		currentWaitingMessageType = 24;
+		currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
 		onTrueEvent = () => {
 			HideTutShopTower();
 			StartCoroutine(IEShowTutUnlockTowerPlasma());
 		};
 
 		onFalseEvent = (messageType) => {
-			if(messageType == 20){
+			if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				HideTutShopTower();
-				currentWaitingMessageType = 21;
+				currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 				onTrueEvent = () => {
 					StartCoroutine(IEShowTutShopTower1());
 				};
@@ -363,7 +363,7 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Welcome to the Shop. This’s the place where you can unlock or upgrade towers. To get started, we have a small gift for you.");
 		ShowTutUnlockTowerPlasma ();
 
-		currentWaitingMessageType = 12;
+		currentWaitingMessageType = TDMessageType.TAP_BUY;
 		onTrueEvent = () => {
 			HideTutUnlockTowerPlasma();
 			// Progress is marked before moving on, so a resume lands on the tower-slot step and
@@ -379,7 +379,7 @@ public class TutorialMenu : MonoBehaviour {
 	IEnumerator IEShowTutShopBack(){
 		ShowTutShopBack ();
 
-		currentWaitingMessageType = 21;
+		currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 		onTrueEvent = () => {
 			HideTutShopBack();
 			StartCoroutine(IEShowTutTowerSlot());
@@ -399,15 +399,15 @@ public class TutorialMenu : MonoBehaviour {
 		ShowTutTowerSlot ();
 		LockButtonPlay ();
 
-		currentWaitingMessageType = 23;
+		currentWaitingMessageType = TDMessageType.UI_TOWER_SLOT;
 		onTrueEvent = () => {
 			HideTutTowerSlot();
 			StartCoroutine(IEShowTutTowerSlotChoose());
 		};
 		onFalseEvent = (messageType) => {
-			if(messageType == 20){
+			if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				HideTutTowerSlot();
-				currentWaitingMessageType = 21;
+				currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 				onTrueEvent = () => {
 					StartCoroutine(IEShowTutTowerSlot());
 				};
@@ -421,7 +421,7 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Tap vao tower di, dkmm !!!");
 		// The wait is set before the hand is shown; the order has no effect because
 		// ShowTutTowerSlotChoose raises no message.
-		currentWaitingMessageType = 2;
+		currentWaitingMessageType = TDMessageType.TAP_TOWER;
 
 		ShowTutTowerSlotChoose ();
 
@@ -433,7 +433,7 @@ public class TutorialMenu : MonoBehaviour {
 		// next 21.
 		onFalseEvent = (messageType) => { // if not click on select tower -> back to prev step
 			HideTutTowerSlotChoose();
-			currentWaitingMessageType = 21;
+			currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutTowerSlot());
 			};
@@ -447,7 +447,7 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Tap nut ok di, dkmm !!!");
 		ShowTutTowerSlotAccept ();
 
-		currentWaitingMessageType = 10;
+		currentWaitingMessageType = TDMessageType.TAP_OK;
 		// registe on true: tut step 3 -> button accept clicked
 		onTrueEvent = () => {
 			HideTutTowerSlotAccept(); // step 3
@@ -456,7 +456,7 @@ public class TutorialMenu : MonoBehaviour {
 			SaveTutorialDataProgress();
 
 			// event: click play start -> hide UI then run tutorial in game
-			currentWaitingMessageType = 25;
+			currentWaitingMessageType = TDMessageType.UI_IN_GAME;
 			onTrueEvent = () => {
 				RunInGameTutorial();
 			};
@@ -468,8 +468,8 @@ public class TutorialMenu : MonoBehaviour {
 		onFalseEvent = (messageType) => {
 			// A repeat 2 (choosing another tower) keeps this step; any other message rolls back to
 			// the slot step via 21.
-			if(messageType != 2){
-				currentWaitingMessageType = 21;
+			if(messageType != TDMessageType.TAP_TOWER){
+				currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 				onTrueEvent = () => {
 					StartCoroutine(IEShowTutTowerSlot());
 				};
@@ -485,15 +485,15 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log ("Click shop button to unlock new tower");
 		ShowTutShopTower ();
 
-		currentWaitingMessageType = 24;
+		currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
 		onTrueEvent = delegate {
 			HideTutShopTower();
 			StartCoroutine(IEShowTutUnlockTowerPlasma2());
 		};
 		onFalseEvent = delegate(int messageType) {
-			if(messageType == 20){
+			if(messageType == TDMessageType.UI_CHOOSE_MAP){
 				HideTutShopTower();
-				currentWaitingMessageType = 21;
+				currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 				onTrueEvent = () => {
 					StartCoroutine(IEShowTutShopTower2());
 				};
@@ -507,7 +507,7 @@ public class TutorialMenu : MonoBehaviour {
 		Debug.Log("Use diamonds to purchase items.");
 		ShowTutUnlockTowerPlasma2();
 
-		currentWaitingMessageType = 12;
+		currentWaitingMessageType = TDMessageType.TAP_BUY;
 		onTrueEvent = () => {
 			HideTutUnlockTowerPlasma2();
 			data.CurTutStep = (int) TutorialStep.ShopWatchAds;
@@ -521,14 +521,14 @@ public class TutorialMenu : MonoBehaviour {
 	IEnumerator IEShowTutShopWatchAds(){
 		Debug.Log ("Free diamonds.");
 		ShowTutShopWatchAds ();
-		currentWaitingMessageType = 13;
+		currentWaitingMessageType = TDMessageType.TAP_WATCH_ADS;
 		onTrueEvent = () => {
 			HideTutShopWatchAds();
 			// Marked done before the final 21, so a resume ends the tutorial at once through the
 			// NoTut case.
 			data.CurTutStep = (int) TutorialStep.NoTut;
 			SaveTutorialDataProgress();
-			currentWaitingMessageType = 21;
+			currentWaitingMessageType = TDMessageType.UI_PRE_GAME;
 			onTrueEvent = () => {
 				OnTutorialEnd();
 			};
@@ -537,7 +537,7 @@ public class TutorialMenu : MonoBehaviour {
 		// Any other message hides the hand and reshows this step after the next 24.
 		onFalseEvent = (messageType) => {
 			HideTutShopWatchAds();
-			currentWaitingMessageType = 24;
+			currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
 			onTrueEvent = () => {
 				StartCoroutine(IEShowTutShopWatchAds());
 			};
