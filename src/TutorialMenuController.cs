@@ -21,7 +21,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 	public GameObject[] canvasObjs; // all canvas will be closed when tut finished
 
 	Action _hideLastTut; // action that be removed after show tut
-	private int currentWaitingMessageType = -1;
+	private int currentWaitingMessageType = TDMessageType.NULL_TYPE;
 	private Action onTrueEvent;
 	private bool isRunTutorial;
 
@@ -92,9 +92,9 @@ public class TutorialMenuController : MonoBehaviour, IView {
 	protected void StartListeners(){
 		// Listeners use this object's instance id so StopListeners can remove just these.
 		int instanceID = gameObject.GetInstanceID ();
-		EventManager.ListenEvent (500, () => {OnGetEventMessage(500);}, instanceID);
-		EventManager.ListenEvent (501, () => {OnGetEventMessage(501);}, instanceID);
-		EventManager.ListenEvent (502, () => {OnGetEventMessage(502);}, instanceID);
+		EventManager.ListenEvent (TDMessageType.CHOOSE_MAP, () => {OnGetEventMessage(TDMessageType.CHOOSE_MAP);}, instanceID);
+		EventManager.ListenEvent (TDMessageType.START_PLAY, () => {OnGetEventMessage(TDMessageType.START_PLAY);}, instanceID);
+		EventManager.ListenEvent (TDMessageType.BACK, () => {OnGetEventMessage(TDMessageType.BACK);}, instanceID);
 
 	}
 
@@ -111,12 +111,12 @@ public class TutorialMenuController : MonoBehaviour, IView {
 				onTrueEvent ();
 		}
 		// 502 always hides the current hint, also after a true handler for 502 has run.
-		if (messageType == 502)
+		if (messageType == TDMessageType.BACK)
 			HideLastTut ();
 	}
 
 	protected void StopCheckingEvents(){
-		currentWaitingMessageType = -1;
+		currentWaitingMessageType = TDMessageType.NULL_TYPE;
 
 		onTrueEvent = null;
 
@@ -155,7 +155,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 		// Uses the enum order: every step up to PlayMap1 counts as not yet played map 1.
 		if ((int) _curStep <= (int)TutorialMenuStep.PlayMap1 && map == 1) {
 			hands.ChooseMap.SetActive (true);
-			currentWaitingMessageType = 500;
+			currentWaitingMessageType = TDMessageType.CHOOSE_MAP;
 			_hideLastTut = () => { hands.ChooseMap.SetActive (false); };
 			onTrueEvent = () => {
 				HideLastTut ();
@@ -164,7 +164,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			};
 		} else if (_curStep == TutorialMenuStep.DoneMap1 && map == 2) {
 			// choose map 2
-			currentWaitingMessageType = 500;
+			currentWaitingMessageType = TDMessageType.CHOOSE_MAP;
 			onTrueEvent = () => {
 				HideLastTut ();
 				_curStep = TutorialMenuStep.PlayMap2;// if play success this step will be call auto
@@ -173,7 +173,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 		else {// not to show tut -> reset two these things
 			// Clears a stale wait so a 500 raised for another map cannot fire the previous
 			// handler.
-			currentWaitingMessageType = -1;
+			currentWaitingMessageType = TDMessageType.NULL_TYPE;
 			onTrueEvent = null;
 		}
 	}
@@ -185,11 +185,11 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			hands.PlayStartGame.SetActive (true);
 			_hideLastTut = () => { hands.PlayStartGame.SetActive (false); };
 
-			currentWaitingMessageType = 501;
+			currentWaitingMessageType = TDMessageType.START_PLAY;
 			ShowNoteTut(notes.PlayButtonInfo);
 			onTrueEvent = () => {
 				HideLastTut ();
-				currentWaitingMessageType = -1;
+				currentWaitingMessageType = TDMessageType.NULL_TYPE;
 				_curStep = TutorialMenuStep.PlayMap1;
 				// Saves at once, unlike ConfirmMap's Play branch, which only changes _curStep in
 				// memory.
@@ -306,11 +306,11 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			hands.PlayStartGame.SetActive (true);
 			_hideLastTut = () => { hands.PlayStartGame.SetActive (false); };
 
-			currentWaitingMessageType = 501;
+			currentWaitingMessageType = TDMessageType.START_PLAY;
 			ShowNoteTut(notes.PlayButtonInfo);
 			onTrueEvent = () => {
 				HideLastTut ();
-				currentWaitingMessageType = -1;
+				currentWaitingMessageType = TDMessageType.NULL_TYPE;
 				_curStep = TutorialMenuStep.PlayMap1;
 			};
 		}
