@@ -62,10 +62,8 @@ public class TutorialMenuController : MonoBehaviour, IView {
 
 	/*load saved tutorial progress*/
 	private void LoadData(){
-		int defaultValue = 0;
 		// With no saved value, 0 is read and cast straight to the enum.
-		int savedIndex = PlayerPrefs.GetInt (KeySaveTutorialProgress, defaultValue);
-		_curStep = (TutorialMenuStep)savedIndex;
+		_curStep = (TutorialMenuStep)PlayerPrefs.GetInt (KeySaveTutorialProgress, 0);
 		// _lastStep is set but not read anywhere in this class.
 		_lastStep = TutorialMenuStep.UnlockTower1;
 
@@ -82,8 +80,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 
 	/*save current tutorial progress*/
 	private void SaveData(){
-		int index = (int)_curStep;
-		PlayerPrefs.SetInt (KeySaveTutorialProgress, index);
+		PlayerPrefs.SetInt (KeySaveTutorialProgress, (int)_curStep);
 		PlayerPrefs.Save ();
 	}
 		
