@@ -69,7 +69,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 
 		// Steps ordered before NoTut keep the tutorial running; a saved NoTut
 		// turns it off and closes all canvases.
-		if ((int)_curStep < (int)TutorialMenuStep.NoTut)
+		if (_curStep < TutorialMenuStep.NoTut)
 			isRunTutorial = true;
 		else{
 			isRunTutorial = false;
@@ -150,7 +150,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			_curStep = TutorialMenuStep.DoneMap1; // in case go back -> click map 2 again
 
 		// Uses the enum order: every step up to PlayMap1 counts as not yet played map 1.
-		if ((int) _curStep <= (int)TutorialMenuStep.PlayMap1 && map == 1) {
+		if (_curStep <= TutorialMenuStep.PlayMap1 && map == 1) {
 			hands.ChooseMap.SetActive (true);
 			currentWaitingMessageType = TDMessageType.CHOOSE_MAP;
 			_hideLastTut = () => { hands.ChooseMap.SetActive (false); };
