@@ -62,7 +62,7 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
         string strSavedKey = "TutorialProgressSavedTC";
         // This key must match the one in TutorialMap1, since both read and write the same
         // progress. A missing key reads as 2.
-        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, 2);
+        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, (int)TutorialMenuStep.PlayMap1);
 
         ResumeTutorial(intCurTutStep);
     }
@@ -86,7 +86,7 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
             UIHUD.GetInstance().isBlockButtonSpawn = true;
             ShowTutWindowBuild1();
         }
-        else if (intCurTutStep == 4)
+        else if (intCurTutStep == (int)TutorialMenuStep.PlayMap2)
         {
             isRunTutorial = true;
             _curStep = TutorialIngameStepNew.Map2;

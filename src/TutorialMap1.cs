@@ -51,7 +51,7 @@ public class TutorialMap1 : TutorialMapBase, IGameView
     void LoadData()
     {
         string strSavedKey = "TutorialProgressSavedTC";
-        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, 2);
+        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, (int)TutorialMenuStep.PlayMap1);
 
         ResumeTutorial(intCurTutStep);
     }
