@@ -50,17 +50,13 @@ public class TutorialMap1 : TutorialMapBase, IGameView
     #region TUTORIAL METHODS
     void LoadData()
     {
-        string strSavedKey = "TutorialProgressSavedTC";
-        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, (int)TutorialMenuStep.PlayMap1);
-
-        ResumeTutorial(intCurTutStep);
+        ResumeTutorial(PlayerPrefs.GetInt("TutorialProgressSavedTC", (int)TutorialMenuStep.PlayMap1));
     }
     
     void SaveData()
     {
         Debug.Log("Save data : done tutorial map 1");
-        string strSavedKey = "TutorialProgressSavedTC";
-        PlayerPrefs.SetInt(strSavedKey, (int)TutorialMenuStep.DoneMap1);
+        PlayerPrefs.SetInt("TutorialProgressSavedTC", (int)TutorialMenuStep.DoneMap1);
         PlayerPrefs.Save();
     }
 
