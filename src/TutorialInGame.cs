@@ -59,18 +59,14 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
     
     void LoadData()
     {
-        string strSavedKey = "TutorialProgressSavedTC";
         // This key must match the one in TutorialMap1, since both read and write the same
         // progress. A missing key reads as 2.
-        int intCurTutStep = PlayerPrefs.GetInt(strSavedKey, (int)TutorialMenuStep.PlayMap1);
-
-        ResumeTutorial(intCurTutStep);
+        ResumeTutorial(PlayerPrefs.GetInt("TutorialProgressSavedTC", (int)TutorialMenuStep.PlayMap1));
     }
 
     void SaveData(TutorialMenuStep step)
     {
-        string strSavedKey = "TutorialProgressSavedTC";
-        PlayerPrefs.SetInt(strSavedKey, (int)step);
+        PlayerPrefs.SetInt("TutorialProgressSavedTC", (int)step);
         PlayerPrefs.Save();
     }
 
@@ -208,9 +204,8 @@ public class TutorialInGame : TutorialMapBase, IGameViewNew
         countTutMap2++;
         CheckDoneMap2();
 
-        int diamond = DataController.Instance()._UserData.DiamondCount;
         // The skill tip needs at least 5 diamonds. With fewer, nothing is shown.
-        if (diamond < 5)
+        if (DataController.Instance()._UserData.DiamondCount < 5)
         {
             HideLastTut();
             return;
