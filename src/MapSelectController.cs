@@ -181,12 +181,12 @@ public class MapSelectController : MonoBehaviour
             line.transform.SetParent(BonusLine.transform.parent);
             line.transform.localScale = Vector3.one;
             line.transform.localPosition = Vector3.zero;
-            LineRenderer temp = line.GetComponent<LineRenderer>();
-            temp.SetVertexCount(2);
+            LineRenderer lineRenderer = line.GetComponent<LineRenderer>();
+            lineRenderer.SetVertexCount(2);
             // Bonus line i joins levelIconUnlockBonus[i] to levelBonusIcons[i]; both arrays must
             // be at least as long as the unlocked bonus list.
-            temp.SetPosition(0, levelIconUnlockBonus[i].transform.localPosition);
-            temp.SetPosition(1, levelBonusIcons[i].transform.localPosition);
+            lineRenderer.SetPosition(0, levelIconUnlockBonus[i].transform.localPosition);
+            lineRenderer.SetPosition(1, levelBonusIcons[i].transform.localPosition);
         }
     }
 
