@@ -285,9 +285,8 @@ public class newConfirm : MonoBehaviour
             default:
                 break;
         }
-        string text = "- Group of turrets dealing " + colorText + " damage."
+        DefaultText.text = "- Group of turrets dealing " + colorText + " damage."
             + "<br>- Deal less damage against "+ colorText + " armor units.";
-        DefaultText.text = text;
     }
     public void TurretSlotClick()
     {
