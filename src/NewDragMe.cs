@@ -124,8 +124,7 @@ public class NewDragMe : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
         m_DraggingPlanes[eventData.pointerId] = transform as RectTransform;
 
-        var icon = gameObject;
-        m_DraggingIcons[eventData.pointerId] = icon;
+        m_DraggingIcons[eventData.pointerId] = gameObject;
 
         // Reparenting to the canvas and moving last draws the card above every slot while
         // dragging.
