@@ -54,15 +54,15 @@ public class NewDropBar : MonoBehaviour, IDropHandler,
 
     public virtual void CheckCanDrop(PointerEventData eventData)
     {
-        NewDragMe d = eventData.pointerDrag.GetComponent<NewDragMe>();
-        if (d != null && !d.IsLock())
+        NewDragMe draggedTower = eventData.pointerDrag.GetComponent<NewDragMe>();
+        if (draggedTower != null && !draggedTower.IsLock())
         {
-            d.parentToReturnTo = ListDrops[0].transform;
-            d.CurrentDrop = ListDrops[0];
+            draggedTower.parentToReturnTo = ListDrops[0].transform;
+            draggedTower.CurrentDrop = ListDrops[0];
             // index -1 means the dragged item has no TowerUnlocked entry, so only the UI moves.
-            if (d.index != -1)
+            if (draggedTower.index != -1)
             {
-                DataController.Instance()._UserData.TowerUnlocked[d.index].SlotNumber = ListDrops[0].slotNumber;
+                DataController.Instance()._UserData.TowerUnlocked[draggedTower.index].SlotNumber = ListDrops[0].slotNumber;
             }
         }
     }
