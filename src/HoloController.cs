@@ -56,14 +56,14 @@ public class HoloController : MonoBehaviour {
     IEnumerator StrengthColorCoroutine(float delay, float time, float start, float end,bool isActive)
     {
         yield return new WaitForSeconds(delay);
-        float _time = time;
+        float timeLeft = time;
         float changingAmount = end - start;
 
         var newStrength = start;
         Material.SetFloat(strengthID, start);
-        while (_time > 0)
+        while (timeLeft > 0)
         {
-            _time -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
             // Steps by a frame-rate-independent share; for example, 0 to 2 over 1 second adds 2
             // times deltaTime each frame.
             newStrength += Time.deltaTime * changingAmount / time;
