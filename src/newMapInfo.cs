@@ -106,19 +106,19 @@ public class newMapInfo : MonoBehaviour
 
         for (int i = 0; i < currentMapdata.CreepsPrefabTypes.Count; i++)
         {
-            GameObject obj = Instantiate(CreepDataPrefab);
+            GameObject creepRow = Instantiate(CreepDataPrefab);
             // Scale and position are reset after parenting so the row ignores the layout's
             // transform.
-            obj.transform.SetParent(ParentCreepDataTrans);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            // A creep shows as locked unless its PrefabID is in the user's unlocked list.
-            var ban = true;
+            creepRow.transform.SetParent(ParentCreepDataTrans);
+            creepRow.transform.localPosition = Vector3.zero;
+            creepRow.transform.localScale = Vector3.one;
+            // A creep shows as new unless its PrefabID is in the user's unlocked list.
+            var isNew = true;
             if (DataController.Instance()._UserData.CreepIDUnlocked.Contains(currentMapdata.CreepsPrefabTypes[i].PrefabID))
             {
-                ban = false;
+                isNew = false;
             }
-            obj.GetComponent<newCreepData>().SetCreepData(currentMapdata.CreepsPrefabTypes[i], ban);
+            creepRow.GetComponent<newCreepData>().SetCreepData(currentMapdata.CreepsPrefabTypes[i], isNew);
         }
 
 
@@ -199,15 +199,15 @@ public class newMapInfo : MonoBehaviour
         }
         else
         {
-            GameObject obj = Instantiate(CreepMapDataBlockData.CreepMapRendererPrefab);
-            obj.transform.SetParent(PosModelCreep);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localEulerAngles = Vector3.zero;
+            GameObject model = Instantiate(CreepMapDataBlockData.CreepMapRendererPrefab);
+            model.transform.SetParent(PosModelCreep);
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localEulerAngles = Vector3.zero;
             // The prefab's own scale is copied back after parenting so the model keeps its
             // authored size under PosModelCreep.
-            obj.transform.localScale = CreepMapDataBlockData.CreepMapRendererPrefab.transform.localScale;
-            ListCreep.Add(CreepMapDataBlockData, obj);
-            CurrentGameobject = obj;
+            model.transform.localScale = CreepMapDataBlockData.CreepMapRendererPrefab.transform.localScale;
+            ListCreep.Add(CreepMapDataBlockData, model);
+            CurrentGameobject = model;
         }
     }
 
