@@ -36,7 +36,7 @@ public class DataController : MonoBehaviour
 
     public List<int> CurrentUnlockTowerID = new List<int>();
 
-    private int currentIndex;
+    private int currentTipIndex;
     private bool isInit;
     #region ----------static var----------
 
@@ -108,7 +108,7 @@ public class DataController : MonoBehaviour
     /// </summary>
     void InitListTip()
     {
-        currentIndex = 0;
+        currentTipIndex = 0;
         ListTip = new List<string>(MapsFixedDataBlock.Tips);
         ListTip.Shuffle();
     }
@@ -382,7 +382,7 @@ public class DataController : MonoBehaviour
     /// </summary>
     public string GetTip()
     {
-        if (currentIndex < ListTip.Count)
+        if (currentTipIndex < ListTip.Count)
         {
             
         }
@@ -390,8 +390,8 @@ public class DataController : MonoBehaviour
         {
             InitListTip();
         }
-        currentIndex++;
-        return ListTip[currentIndex - 1];
+        currentTipIndex++;
+        return ListTip[currentTipIndex - 1];
     }
 
     /// <summary>
