@@ -278,16 +278,16 @@ public class DataController : MonoBehaviour
     /// </summary>
     public void UnlockNewTower(int newID)
     {
-        bool isExistEnnemyId = false;
+        bool isAlreadyUnlocked = false;
         for (int i = 0; i < _UserData.TowerUnlocked.Count; i++)
         {
             if(_UserData.TowerUnlocked[i].IDPrefab == newID)
             {
-                isExistEnnemyId = true;
+                isAlreadyUnlocked = true;
                 break;
             }
         }
-        if (isExistEnnemyId)
+        if (isAlreadyUnlocked)
             return;
 
         List<int> currentSlotSelect = new List<int>();
