@@ -323,13 +323,11 @@ public class DataController : MonoBehaviour
                 }
             }
         }
-        TowerData myNew = new TowerData
+        _UserData.TowerUnlocked.Add(new TowerData
         {
             IDPrefab = newID,
             SlotNumber = currentSlotUse
-        };
-
-        _UserData.TowerUnlocked.Add(myNew);
+        });
     }
     /// <summary>
     /// Increments only the first entry with this prefab ID; an unknown ID changes nothing.
