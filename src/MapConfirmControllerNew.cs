@@ -60,8 +60,8 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     public Text[] MonsteInfoText;
     public  Transform PosModelCreep;
 
-    string UnlockText1 = "UNLOCK LEVEL";
-    string UnlockText2 = "UNLOCK";
+    string unlockLevelText = "UNLOCK LEVEL";
+    string unlockTowerText = "UNLOCK";
 
     List<HoloController> listModel = new List<HoloController>();
 	Vector3 scaleHoloObject = new Vector3(10, 10f, 10);
@@ -97,8 +97,8 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     bool isInit;
     bool isInitShop;
     RectTransform scrollerRect;
-    string selectText1 = "UNSELECT";
-    string selectText2 = "SELECT";
+    string unselectText = "UNSELECT";
+    string selectText = "SELECT";
     Dictionary<CreepMapDataBlock, GameObject> ListCreep = new Dictionary<CreepMapDataBlock, GameObject>();
     GameObject CurrentGameobject;
     bool currentUnlock;
@@ -240,18 +240,18 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
        
         for (int i = 0; i < numberRow; i++)
         {
-            GameObject obj = Instantiate(creepSlotViewPrefab.gameObject);
+            GameObject creepSlot = Instantiate(creepSlotViewPrefab.gameObject);
             if (i < data.CreepsPrefabTypes.Count)
             {
                 CreepSlotData _data = new CreepSlotData(data.CreepsPrefabTypes[i], true);
-                obj.GetComponent<CreepSlotCellView>().SetData(_data, this);
+                creepSlot.GetComponent<CreepSlotCellView>().SetData(_data, this);
             }
             else
             {
-                obj.GetComponent<CreepSlotCellView>().SetData(new CreepSlotData(null, false), this);
+                creepSlot.GetComponent<CreepSlotCellView>().SetData(new CreepSlotData(null, false), this);
             }
-            obj.transform.SetParent(ListItemsCreeps.transform);
-            obj.transform.localScale = Vector3.one;
+            creepSlot.transform.SetParent(ListItemsCreeps.transform);
+            creepSlot.transform.localScale = Vector3.one;
         }
     }
     void InitDataMap(MapDataBlock data)
@@ -368,7 +368,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
             }
             if (!isHolder)
             {
-                bool isHolder1 = false;
+                bool hasEmptySlot = false;
                 for (int i = 0; i < ListSlotCell.Count; i++)
                 {
                     if (ListSlotCell[i].prefabID == -1 && ListSlotCell[i]._isUnlock == true)
@@ -381,24 +381,24 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                         ListSlotCell[currentSlotIndex].ShowHighlight();
                         UnSelectTower();
                         EventManager.GetViewHandler(0).ShopTowerUnselect(index + 1);
-                        isHolder1 = true;
+                        hasEmptySlot = true;
                         break;
                     }
                 }
            
-                if (!isHolder1)
+                if (!hasEmptySlot)
                 {
                     UnSelectTower();
                     EventManager.GetViewHandler(0).ShopTowerUnselect(index + 1);
                 }
             }
             SelectButton.gameObject.SetActive(true);
-            UnlockButtonText.text = UnlockText1;
+            UnlockButtonText.text = unlockLevelText;
         }
         else
         {
             SelectButton.gameObject.SetActive(false);
-            UnlockButtonText.text = UnlockText2;
+            UnlockButtonText.text = unlockTowerText;
             EventManager.GetViewHandler(0).ShopTowerLock(index + 1);
         }
 
@@ -741,20 +741,20 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         if (prefabID == -1)
         {
             bool isEmptySlot = false;
-            int prefabID1 = -1;
+            int unplacedPrefabID = -1;
             for (int i = 0; i < dataController._UserData.TowerUnlocked.Count; i++)
             {
                 if (dataController._UserData.TowerUnlocked[i].SlotNumber == -1)
                 {
                     isEmptySlot = true;
-                    prefabID1 = dataController._UserData.TowerUnlocked[i].IDPrefab;
+                    unplacedPrefabID = dataController._UserData.TowerUnlocked[i].IDPrefab;
                     break;
                 }
             }
 
             for (int i = 0; i < _dataTowerCell.Count; i++)
             {
-                if (_dataTowerCell[i].data._UnitTower.prefabID == prefabID1)
+                if (_dataTowerCell[i].data._UnitTower.prefabID == unplacedPrefabID)
                 {
                     towerScroller.JumpToDataIndex(i);
                     showDataOnIndex(i);
@@ -822,14 +822,14 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     void SelectTower()
     {
         isSelected = true;
-        SelectStatus.text = selectText1;
+        SelectStatus.text = unselectText;
         transitSelectButton.Stop();
     }
 
     void UnSelectTower()
     {
         isSelected = false;
-        SelectStatus.text = selectText2;
+        SelectStatus.text = selectText;
         transitSelectButton.TriggerTransition();
     }
 
@@ -1032,10 +1032,10 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
             transitBorder.TriggerGroupFadeOut();
             LoadingCine.TriggerTransition();
             Textloading.SetActive(true);
-            int playMapCount = dataController.CurrentIndexMap;
+            int mapIndex = dataController.CurrentIndexMap;
             // The play event reads TimePlayed for the current map index, so CurrentIndexMap must
             // be a valid index into _ListMapDataUnlocked.
-            FbTracking.Instance().LogPlayMapEvent(playMapCount, dataController.CurrentMapName, dataController._ListMapDataUnlocked[playMapCount].TimePlayed);
+            FbTracking.Instance().LogPlayMapEvent(mapIndex, dataController.CurrentMapName, dataController._ListMapDataUnlocked[mapIndex].TimePlayed);
             // The scene load is delayed 6 seconds, leaving time for the loading transition.
             Invoke("LoadNewScene", 6f);
         }
@@ -1047,8 +1047,8 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         transitBorder.TriggerGroupFadeOut();
         LoadingCine.TriggerTransition();
         Textloading.SetActive(true);
-        int playMapCount = dataController.CurrentIndexMap;
-        FbTracking.Instance().LogPlayMapEvent(playMapCount, dataController.CurrentMapName, dataController._ListMapDataUnlocked[playMapCount].TimePlayed);
+        int mapIndex = dataController.CurrentIndexMap;
+        FbTracking.Instance().LogPlayMapEvent(mapIndex, dataController.CurrentMapName, dataController._ListMapDataUnlocked[mapIndex].TimePlayed);
         Invoke("LoadNewScene", 6f);
     }
 
