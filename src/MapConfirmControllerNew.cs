@@ -258,8 +258,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     {
         TextureMap.texture = data.MapPreview;
         MapNameText.text = data.Name;
-        string infotext = data.InfoText;
-        MapInfoText.text = infotext.Replace("<br>", "\n");
+        MapInfoText.text = data.InfoText.Replace("<br>", "\n");
     }
     void InitDataShop()
     {
