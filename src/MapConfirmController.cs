@@ -174,16 +174,14 @@ public class MapConfirmController : MonoBehaviour
     /// </summary>
     GameObject FindTowerPrefab(int IDPrefab)
     {
-        GameObject res = null;
         for (int i = 0; i < DataController.Instance().MapsFixedDataBlock.TowersData.Count; i++)
         {
             if (DataController.Instance().MapsFixedDataBlock.TowersData[i]._UnitTower.prefabID == IDPrefab)
             {
-                res = DataController.Instance().MapsFixedDataBlock.TowersData[i].PrefabShop;
-                return res;
+                return DataController.Instance().MapsFixedDataBlock.TowersData[i].PrefabShop;
             }
         }
-        return res;
+        return null;
     }
 
     #region Begin Menu

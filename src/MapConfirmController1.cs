@@ -107,19 +107,16 @@ public class MapConfirmController1 : MonoBehaviour {
     /// </summary>
     GameObject FindTowerPrefab(int IDPrefab)
     {
-        GameObject Prefab = null;
-
         for (int i = 0; i < DataController.Instance().MapsFixedDataBlock.TowersData.Count; i++)
         {
             if (DataController.Instance().MapsFixedDataBlock.TowersData[i]._UnitTower.prefabID == IDPrefab)
             {
-                Prefab = DataController.Instance().MapsFixedDataBlock.TowersData[i].PrefabShop;
-                return Prefab;
+                return DataController.Instance().MapsFixedDataBlock.TowersData[i].PrefabShop;
                
             }
         }
 
-        return Prefab;
+        return null;
     }
 
     void ShowCreepDataOnMap(List<CreepMapDataBlock> list)
