@@ -451,7 +451,7 @@ public class MapConfirmController : MonoBehaviour
 			
 			// FindTowerPrefab returns null for an unknown ID, and Instantiate then fails.
 			GameObject prefab = FindTowerPrefab(newPrefabID);
-            GameObject go = GameObject.Instantiate(prefab) as GameObject; 
+            GameObject go = GameObject.Instantiate(prefab); 
             go.transform.SetParent(ListPointTower[indexIndicator]);
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
