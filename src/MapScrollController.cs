@@ -156,8 +156,7 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
     {
         if (isShow)
         {
-            var s = EventManager.GetViewHandler(0);
-            s.MapDrag();
+            EventManager.GetViewHandler(0).MapDrag();
         }
     }
 
@@ -168,8 +167,7 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
         int index = mapScroller.GetCellViewIndexAtPosition(mapScroller.ScrollPosition + scrollerRect.rect.width / 2f);
         if (isShow)
         {
-            var s = EventManager.GetViewHandler(0);
-            s.ChooseMap(index);
+            EventManager.GetViewHandler(0).ChooseMap(index);
         }
     }
 
@@ -181,14 +179,12 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
         if (dataIndex > _curCenterIndex)
         {
             mapScroller.JumpToDataIndex(dataIndex - 1);
-            var s = EventManager.GetViewHandler(0);
-            s.ChooseMap(dataIndex);
+            EventManager.GetViewHandler(0).ChooseMap(dataIndex);
         }
         else if (dataIndex < _curCenterIndex)
         {
             mapScroller.JumpToDataIndex(dataIndex - 1);
-            var s = EventManager.GetViewHandler(0);
-            s.ChooseMap(dataIndex);
+            EventManager.GetViewHandler(0).ChooseMap(dataIndex);
         }
         else
         {
@@ -210,8 +206,7 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
         {
             transitMapsList.TriggerFadeOut();
             // Searches the scene on every play, so an active MapConfirmControllerNew must exist.
-            MapConfirmControllerNew mapConfirmController = GameObject.FindObjectOfType<MapConfirmControllerNew>();
-            mapConfirmController.Show(_data[_curCenterIndex].mapdata);
+            GameObject.FindObjectOfType<MapConfirmControllerNew>().Show(_data[_curCenterIndex].mapdata);
             // Subtracts one for the leading empty cell to get the zero-based map index.
             _DataController.CurrentIndexMap = _curCenterIndex - 1;
             _DataController.CurrentMapName = _data[_curCenterIndex].mapdata.Name;
