@@ -12,18 +12,18 @@ public class TowerUIClick : MonoBehaviour
 		public Color thisColor;
 		
 		/// <summary>
-		/// Added at runtime when the prefab lacks one, so h is never null after Awake.
+		/// Added at runtime when the prefab lacks one, so highlighter is never null after Awake.
 		/// </summary>
-		protected Highlighter h;
+		protected Highlighter highlighter;
 
 
 		protected void Awake(){
 			ani = GetComponent<Animator>();
 
 
-			h = GetComponent<Highlighter>();
-			if (h == null) {
-				h = this.gameObject.AddComponent<Highlighter>();
+			highlighter = GetComponent<Highlighter>();
+			if (highlighter == null) {
+				highlighter = this.gameObject.AddComponent<Highlighter>();
 			}
 
 		}
@@ -60,11 +60,11 @@ public class TowerUIClick : MonoBehaviour
     public void ShowHighlight() {
 		
 
-		h.ConstantOn(thisColor, 0.25f);
+		highlighter.ConstantOn(thisColor, 0.25f);
 	}
 
 	public void HideHightLight() {
-		h.Off();
+		highlighter.Off();
 	}
 
 }
