@@ -9,7 +9,7 @@ public class UnlockNewItemController : MonoBehaviour {
     public Transform ItemPos;
     public MapScrollController mapScrollController;
     private GameObject holoObject;
-    private string text1 = "A new Item is now available in the laboratory: ";
+    private string newItemMessage = "A new Item is now available in the laboratory: ";
     private Vector3 scaleTower = new Vector3(10f,10f,10f);
     private Vector3 angleTower = new Vector3(0, 222, 0);
     // Use this for initialization
@@ -38,7 +38,7 @@ public class UnlockNewItemController : MonoBehaviour {
                     // A scale of 10 on each axis is applied in ItemPos's local space.
                     holoObject.transform.localScale = scaleTower;
                     holoObject.GetComponent<HoloController>().ShowHolo(0, 0.5f);
-                    textInfo.text = text1 + "\n<size=30><b><color=#00ff00ff>" + data.MapsFixedDataBlock.TowersData[j].NameInGame + "</color></b></size>";
+                    textInfo.text = newItemMessage + "\n<size=30><b><color=#00ff00ff>" + data.MapsFixedDataBlock.TowersData[j].NameInGame + "</color></b></size>";
                 }
             }
         }
