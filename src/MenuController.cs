@@ -51,8 +51,7 @@ public class MenuController : MonoBehaviour
 
 		// Waits two seconds of scaled time before hiding the loading screen and showing the update
 		// notice.
-		float time = 2;
-		float currentTime = time;
+		float currentTime = 2;
 		while (currentTime > 0)
 		{
 			currentTime -= Time.deltaTime;
