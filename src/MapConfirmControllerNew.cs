@@ -141,7 +141,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         {
             OnSnapDone();
         }
-        EventManager.GetViewHandler(0).ConfirmMap();
+        EventManager.GetViewHandler(ViewType.GameMenu).ConfirmMap();
     }
 
     void InitDataTowers()
@@ -359,7 +359,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                     currentSlotIndex = i;
                     ListSlotCell[currentSlotIndex].ShowHighlight();
                     SelectTower();
-                    EventManager.GetViewHandler(0).ShopTowerSelected(index + 1);
+                    EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerSelected(index + 1);
 
                     isHolder = true;
                     break;
@@ -379,7 +379,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                         currentSlotIndex = i;
                         ListSlotCell[currentSlotIndex].ShowHighlight();
                         UnSelectTower();
-                        EventManager.GetViewHandler(0).ShopTowerUnselect(index + 1);
+                        EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerUnselect(index + 1);
                         hasEmptySlot = true;
                         break;
                     }
@@ -388,7 +388,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
                 if (!hasEmptySlot)
                 {
                     UnSelectTower();
-                    EventManager.GetViewHandler(0).ShopTowerUnselect(index + 1);
+                    EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerUnselect(index + 1);
                 }
             }
             SelectButton.gameObject.SetActive(true);
@@ -398,7 +398,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         {
             SelectButton.gameObject.SetActive(false);
             UnlockButtonText.text = unlockTowerText;
-            EventManager.GetViewHandler(0).ShopTowerLock(index + 1);
+            EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerLock(index + 1);
         }
 
         // PriceList is indexed by the next level: a locked tower has currentLevel -1 and reads
@@ -838,7 +838,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         MapDataPanel.SetActive(false);
         TowerDataPanel.SetActive(false);
         ShowCreepInfo(CreepMapDataBlockData);
-        EventManager.GetViewHandler(0).InfoMonster();
+        EventManager.GetViewHandler(ViewType.GameMenu).InfoMonster();
     }
     void ShowCreepInfo(CreepMapDataBlock CreepMapDataBlockData)
     {
@@ -939,7 +939,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
             MapDataPanel.SetActive(false);
             TowerDataPanel.SetActive(true);
             CreepDataPanel.SetActive(false);
-            EventManager.GetViewHandler(0).InfoTower();
+            EventManager.GetViewHandler(ViewType.GameMenu).InfoTower();
         }
     }
 
@@ -954,7 +954,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         {
             Debug.Log("UnSelectTower");
             UnSelectTower();
-            EventManager.GetViewHandler(0).ShopTowerUnselect(currentCenterIndex + 1);
+            EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerUnselect(currentCenterIndex + 1);
 
             for (int i = 0; i < dataController._UserData.TowerUnlocked.Count; i++)
             {
@@ -975,7 +975,7 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
         {
             Debug.Log("SelectTower");
             SelectTower();
-            EventManager.GetViewHandler(0).ShopTowerSelected(currentCenterIndex + 1);
+            EventManager.GetViewHandler(ViewType.GameMenu).ShopTowerSelected(currentCenterIndex + 1);
 
             for (int i = 0; i < dataController._UserData.TowerUnlocked.Count; i++)
             {

@@ -156,7 +156,7 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
     {
         if (isShow)
         {
-            EventManager.GetViewHandler(0).MapDrag();
+            EventManager.GetViewHandler(ViewType.GameMenu).MapDrag();
         }
     }
 
@@ -167,7 +167,7 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
         int index = mapScroller.GetCellViewIndexAtPosition(mapScroller.ScrollPosition + scrollerRect.rect.width / 2f);
         if (isShow)
         {
-            EventManager.GetViewHandler(0).ChooseMap(index);
+            EventManager.GetViewHandler(ViewType.GameMenu).ChooseMap(index);
         }
     }
 
@@ -179,12 +179,12 @@ public class MapScrollController : MonoBehaviour, IEnhancedScrollerDelegate
         if (dataIndex > _curCenterIndex)
         {
             mapScroller.JumpToDataIndex(dataIndex - 1);
-            EventManager.GetViewHandler(0).ChooseMap(dataIndex);
+            EventManager.GetViewHandler(ViewType.GameMenu).ChooseMap(dataIndex);
         }
         else if (dataIndex < _curCenterIndex)
         {
             mapScroller.JumpToDataIndex(dataIndex - 1);
-            EventManager.GetViewHandler(0).ChooseMap(dataIndex);
+            EventManager.GetViewHandler(ViewType.GameMenu).ChooseMap(dataIndex);
         }
         else
         {
