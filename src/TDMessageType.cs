@@ -1,11 +1,10 @@
 /// <summary>
-/// Integer message ids for the message hub. They must stay unique. TutorialGameOver compares 6
-/// (WIN) and 24 (UI_TOWER_SHOP) as literals, so renumbering either breaks the tutorial.
+/// Integer message ids for the message hub. They must stay unique.
 /// </summary>
 public class TDMessageType
 {
     /// <summary>
-    /// TutorialGameOver uses the same -1 to mean no awaited message. No posted type should use it.
+    /// The tutorials use it to mean no awaited message. No posted type should use it.
     /// </summary>
     public const int NULL_TYPE = -1;
 

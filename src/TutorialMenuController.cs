@@ -107,7 +107,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			if (onTrueEvent != null)
 				onTrueEvent ();
 		}
-		// 502 always hides the current hint, also after a true handler for 502 has run.
+		// BACK always hides the current hint, also after a true handler for BACK has run.
 		if (messageType == TDMessageType.BACK)
 			HideLastTut ();
 	}
@@ -168,7 +168,7 @@ public class TutorialMenuController : MonoBehaviour, IView {
 			};
 		}
 		else {// not to show tut -> reset two these things
-			// Clears a stale wait so a 500 raised for another map cannot fire the previous
+			// Clears a stale wait so a CHOOSE_MAP raised for another map cannot fire the previous
 			// handler.
 			currentWaitingMessageType = TDMessageType.NULL_TYPE;
 			onTrueEvent = null;

@@ -45,7 +45,7 @@ public class TutorialGameOver : MonoBehaviour
                 break;
             case TutorialStep.Map1:
             case TutorialStep.ShopTower1:
-                // 6 is TDMessageType.WIN, so the shop hint appears only after a won game.
+                // The shop hint appears only after a won game.
                 currentWaitingMessageType = TDMessageType.WIN;
                 onTrueEvent = () =>
                 {
@@ -63,7 +63,7 @@ public class TutorialGameOver : MonoBehaviour
                 onFalseEvent = null;
                 break;
             case TutorialStep.ShopWatchAds:
-                // 24 is TDMessageType.UI_TOWER_SHOP, so this step waits for the shop screen.
+                // This step waits for the shop screen.
                 currentWaitingMessageType = TDMessageType.UI_TOWER_SHOP;
                 onTrueEvent = () =>
                 {
