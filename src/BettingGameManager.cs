@@ -169,14 +169,14 @@ public class BettingGameManager : MonoBehaviour
     {
         if (SetUpBet())
         {
-            betState = BetState.Die; ;
+            betState = BetState.Die;
             HidePanelBetting();
         }
     }
 
     public void OnBetSkip()
     {
-        betState = BetState.None; ;
+        betState = BetState.None;
         HidePanelBetting();
     }
 

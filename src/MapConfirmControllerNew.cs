@@ -866,15 +866,15 @@ public class MapConfirmControllerNew : MonoBehaviour, IEnhancedScrollerDelegate
     {
         if (type == CreepMapDataBlock.AttributeType.Magnetic)
         {
-            text.text = "<color=#00ff00ff>" + type.ToString() + "</color>"; ;
+            text.text = "<color=#00ff00ff>" + type.ToString() + "</color>";
         }
         else if (type == CreepMapDataBlock.AttributeType.Radiant)
         {
-            text.text = "<color=#ff0000ff>" + type.ToString() + "</color>"; ;
+            text.text = "<color=#ff0000ff>" + type.ToString() + "</color>";
         }
         else if (type == CreepMapDataBlock.AttributeType.Photon)
         {
-            text.text = "<color=#0000ffff>" + type.ToString() + "</color>"; ;
+            text.text = "<color=#0000ffff>" + type.ToString() + "</color>";
         }
         else
         {
